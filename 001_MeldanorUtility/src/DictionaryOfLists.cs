@@ -1,0 +1,12 @@
+/*
+ * Error-level obsolete stub pointing to MultiValueDictionary; it cannot be instantiated.
+ */
+using System;
+
+namespace Meldanor.Utility;
+
+	[Obsolete( $"Use {nameof(MultiValueDictionary)} instead.", true )]
+	public abstract class DictionaryOfLists
+	{
+		private DictionaryOfLists() { }
+	}
