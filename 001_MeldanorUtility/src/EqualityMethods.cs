@@ -21,5 +21,9 @@ namespace Meldanor.Utility
 
             return value;
         }
+
+        public static TReturn EnsureThisIsNotDefault<TSelf, TReturn>(this TSelf self, TReturn value)
+            where TSelf : struct, ICanBeDefault
+            => EnsureThisIsNotDefault(in self, in value);
     }
 }

@@ -12,7 +12,7 @@ namespace Meldanor.Utility
 	// summary:
 	//      Provides extension methods for types implementing the IFormattable interface.
 	//
-	public static class IFormattableExtensions
+	public static partial class IFormattableExtensions
 	{
 	#region Reference Type Extension Methods
 

@@ -128,7 +128,7 @@ namespace Meldanor.Utility
         {
             if (stream == null)
                 throw new ArgumentNullException(nameof(stream));
-            Validate.ROCollectionTArguments(buffer, nameof(buffer), offset, nameof(offset), count, nameof(count), isOffsetInclusive: false);
+            Validate.ROCollectionTArguments(buffer, nameof(buffer), offset, nameof(offset), count, nameof(count), allowEmpty: false);
             var totalBytesRead = 0;
             while (count > 0)
             {
@@ -184,7 +184,7 @@ namespace Meldanor.Utility
         {
             if (stream == null)
                 throw new ArgumentNullException(nameof(stream));
-            Validate.ROCollectionTArguments(buffer, nameof(buffer), offset, nameof(offset), count, nameof(count), isOffsetInclusive: false);
+            Validate.ROCollectionTArguments(buffer, nameof(buffer), offset, nameof(offset), count, nameof(count), allowEmpty: false);
             var totalRead = 0;
             while (count > 0)
             {

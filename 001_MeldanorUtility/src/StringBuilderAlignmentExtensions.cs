@@ -1,4 +1,3 @@
-using Meldanor.Utility.Diagnostics;
 using Meldanor.Utility.Linq;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Meldanor.Utility.Diagnostics;
 using System;
 using System.Text;
 

@@ -19,7 +19,7 @@ namespace Meldanor.Utility {
             return values?.StringJoin(", ") ?? String.Empty;
         }
         public String QuotedCommaSpace() {
-            return values?.StringJoin(", ", prefix: "\"", suffix: "\"") ?? String.Empty;
+            return values?.StringJoin(", ", valuePrefix: "\"", valueSuffix: "\"") ?? String.Empty;
         }
 
     }

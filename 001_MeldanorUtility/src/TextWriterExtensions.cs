@@ -11,7 +11,7 @@ namespace Meldanor.Utility
                 throw new ArgumentNullException(nameof(writer));
             if (value is null)
                 return;
-            Validate.ROCollectionTArguments(new StringListAdapter(value), nameof(value), startIndex, nameof(startIndex), count, nameof(count), isOffsetInclusive: true);
+            Validate.ROCollectionTArguments(new StringListAdapter(value), nameof(value), startIndex, nameof(startIndex), count, nameof(count), allowEmpty: true);
             var endIndex = startIndex + count;
             for (var i = startIndex; i < endIndex; i++)
             {

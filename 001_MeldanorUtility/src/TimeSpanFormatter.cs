@@ -127,8 +127,8 @@ namespace Meldanor.Utility
                     .StringJoin(
                       text.Separator,
                       text.FinalSeparator,
-                      prefix: suffix,
-                      suffix: affix);
+                      listPrefix: suffix,
+                      listSuffix: affix);
       var filled = String.Format(numberFormatProvider, format, valuesFilled);
       return filled;
     }

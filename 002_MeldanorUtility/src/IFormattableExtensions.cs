@@ -5,7 +5,7 @@ namespace Meldanor.Utility
     /// <summary>
     /// Some useful extensions methods for easy conversion of primitive types to strings.
     /// </summary>
-    public static class IFormattableExtensions
+    public static partial class IFormattableExtensions
     {
         /// <summary>
         /// Returns formatting using <see cref="CultureInfo.InvariantCulture"/>.

@@ -6,7 +6,7 @@ namespace Meldanor.Utility
     /// <summary>
     /// Some useful methods for parsing strings to primitive types, without exceptions.
     /// </summary>
-    public static class Parse
+    public static partial class Parse
     {
         /// <summary>
         /// Returns parsing of strings using <see cref="CultureInfo.CurrentCulture"/>.

@@ -4,7 +4,7 @@ using System.Security;
 
 namespace Meldanor.Utility
 {
-	public static class StringExtensions
+	public static partial class StringExtensions
 	{
 		public static string ToInsecureString(this SecureString value)
 		{
@@ -21,61 +21,6 @@ namespace Meldanor.Utility
 			{
 				Marshal.ZeroFreeBSTR(p);
 			}
-		}
-
-		public static string FormatPlaceholderNodes(this string format, Func<string, string> getValue)
-		{
-			return PlaceholderNode.Read(format, '<', '>').Write(getValue);
-		}
-
-		public static string FormatPlaceholderNodes(this string format, char startDelimiter, char endDelimiter, Func<string, string> getValue)
-		{
-			return PlaceholderNode.Read(format, startDelimiter, endDelimiter).Write(getValue);
-		}
-
-		public static string GetSubstringBetween(this string value, string startDelimiter, string endDelimiter)
-		{
-			return GetSubstringBetween(value, startDelimiter, endDelimiter, StringComparison.Ordinal);
-		}
-
-		public static string GetSubstringBetween(this string value, string startDelimiter, string endDelimiter, StringComparison comparisonType)
-		{
-			return GetSubstringBetween(value, startDelimiter, endDelimiter, comparisonType, false);
-		}
-
-		public static string GetSubstringBetween(this string value, string startDelimiter, string endDelimiter, StringComparison comparisonType, bool endDelimiterIsOptional)
-		{
-			if (value == null)
-				return null;
-			if (string.IsNullOrEmpty(value))
-				return "";
-
-			int startIndex;
-			if (startDelimiter == null)
-				startIndex = 0;
-			else
-			{
-				startIndex = value.IndexOf(startDelimiter, comparisonType);
-				if (startIndex == -1)
-					return null;
-				startIndex += startDelimiter.Length;
-			}
-
-			int endIndex;
-			if (endDelimiter == null)
-				endIndex = value.Length;
-			else
-			{
-				endIndex = value.IndexOf(endDelimiter, startIndex, comparisonType);
-				if (endIndex == -1)
-				{
-					if (!endDelimiterIsOptional)
-						return null;
-					endIndex = value.Length;
-				}
-			}
-
-			return value.Substring(startIndex, endIndex - startIndex);
 		}
 
 		public static bool IsNullOrEmpty(this string value)

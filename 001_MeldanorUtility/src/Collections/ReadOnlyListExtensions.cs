@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Meldanor.Utility.Culture;
 
 namespace Meldanor.Utility.Collections;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Data;
-using Meldanor.Utility.StaticAnalysis;
 using System.Linq;
 
 namespace Meldanor.Utility.Data
