@@ -670,10 +670,10 @@ public readonly struct AnyDateTime :
                 return true;
             }
 
-            else if (System.DateTime.TryParseExact(input: input,
-                                              format: "O",
-                                              formatProvider: CultureInfo2.InvariantCultureWithIso8601,
-                                              styles: DateTimeStyles.RoundtripKind,
+            else if (System.DateTime.TryParseExact(input,
+                                              "O",
+                                              CultureInfo2.InvariantCultureWithIso8601,
+                                              DateTimeStyles.RoundtripKind,
                                               out var dateTime) &&
                      dateTime.Kind == DateTimeKind.Unspecified)
             {
