@@ -31,7 +31,7 @@ namespace Meldanor.Utility {
 			return unchecked( (UInt32)Read7BitEncodedInt() );
 		}
 
-		internal Int64 Read7BitEncodedInt64() {
+		internal new Int64 Read7BitEncodedInt64() {
 			return unchecked( (Int64)this.Read7BitEncodedUInt64() );
 		}
 

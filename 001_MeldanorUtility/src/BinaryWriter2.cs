@@ -32,7 +32,7 @@ namespace Meldanor.Utility {
 			this.Write7BitEncodedInt( unchecked( (Int32)value ) );
 		}
 
-		internal void Write7BitEncodedInt64( Int64 value ) {
+		internal new void Write7BitEncodedInt64( Int64 value ) {
 			this.Write7BitEncodedUInt64( unchecked( (UInt64)value ) );
 		}
 
@@ -115,6 +115,32 @@ namespace Meldanor.Utility {
 
 			this.WriteInt32( charCount );
 			this.WriteRawString( str );
+		}
+
+		public void WriteChar( char value ) {
+			this.Write( value );
+		}
+
+		public void WriteBoolean( bool value ) {
+			this.Write( value );
+		}
+
+		public void WriteByte( byte value ) {
+			this.Write( value );
+		}
+
+		public void WriteUInt16( ushort value ) {
+			this.Write( value );
+		}
+
+		public void WriteInt32( int value ) {
+			this.Write( value );
+		}
+
+		public void WriteNonNullVarLengthPrefixedString( string value ) {
+			if( value == null ) throw new ArgumentNullException( nameof( value ) );
+
+			this.Write( value );
 		}
 	}
 }
