@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace Meldanor.Utility
 {
-    [DebuggerDisplay ("{" + nameof (Type) + "} - " + nameof (Text) + ": {" + nameof (Text) + "}")]
+    [DebuggerDisplay ("{" + nameof (NodeType) + "} - " + nameof (Text) + ": {" + nameof (Text) + "}")]
     public class PlaceholderNode
     {
         public string Text { get; }

@@ -43,7 +43,7 @@ namespace Meldanor.Utility
                 var stringBuilderChunk = refs[i];
 
                 var chunk = new StringBuilderChunk(
-                    charsLengthMatchingLength: _sbGetters.getChunkChars(stringBuilderChunk),
+                    buffer: _sbGetters.getChunkChars(stringBuilderChunk),
                     offset: _sbGetters.getChunkOffset(stringBuilderChunk),
                     length: _sbGetters.getChunkLength(stringBuilderChunk)
                 );
@@ -54,7 +54,7 @@ namespace Meldanor.Utility
         }
 
         /// <summary>Walk the entire linked list from the tail back to the front and count the chunks.</summary>
-        public static int GetChunkCount(StringBuilder sb)
+        public static int GetChunkCount(this StringBuilder sb)
         {
             if (_sbGetters is null)
             {
@@ -155,7 +155,7 @@ namespace Meldanor.Utility
             }
 
             var chunk = new StringBuilderChunk(
-                charsLengthMatchingLength: _sbGetters.getChunkChars(chunkSB),
+                buffer: _sbGetters.getChunkChars(chunkSB),
                 offset: _sbGetters.getChunkOffset(chunkSB),
                 length: _sbGetters.getChunkLength(chunkSB)
             );
