@@ -3,7 +3,7 @@ using System;
 namespace Meldanor.Utility
 {
     /// <summary>
-    /// The character classes that mark the start or end of a word (see <see cref="StringWordExtensions"/>).
+    /// The character classes that mark the start or end of a word (see StringWordExtensions).
     /// </summary>
     [Flags]
     public enum Delimiters

@@ -1,7 +1,7 @@
 namespace Meldanor.Utility
 {
     /// <summary>
-    /// Writes HTML. The caller supplies the implementation; <see cref="HtmlWriterExtensions"/> builds on it.
+    /// Writes HTML. The caller supplies the implementation; HtmlWriterExtensions builds on it.
     /// </summary>
     public interface IHtmlWriter
     {

@@ -1,6 +1,6 @@
 namespace Meldanor.Utility
 {
-    /// <summary>Where <see cref="StringSplitExtensions.SplitTerms2"/> splits terms outside quotes.</summary>
+    /// <summary>Where SplitTerms2 splits terms outside quotes.</summary>
     public enum SplitOn
     {
         WhiteSpace,

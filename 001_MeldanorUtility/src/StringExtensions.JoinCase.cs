@@ -9,18 +9,18 @@ namespace Meldanor.Utility
 	public static partial class StringExtensions
 	{
 		public static string StringJoinPascalCase(IEnumerable<string> words)
-			=> StringJoinPascalCase(PascalCaseExceptions.DotNet, TwoLetterCasing.UseExceptions, false, words);
+			=> JoinCase(null, TwoLetterCasing.Capitalize, false, words, false);
 
 		public static string StringJoinPascalCase(IPascalCaseExceptions exceptions, TwoLetterCasing twoLetterWords, bool preserveAllCaps, IEnumerable<string> words)
 			=> JoinCase(exceptions, twoLetterWords, preserveAllCaps, words, false);
 
 		public static string StringJoinCamelCase(IEnumerable<string> words)
-			=> StringJoinCamelCase(PascalCaseExceptions.DotNet, TwoLetterCasing.UseExceptions, false, words);
+			=> JoinCase(null, TwoLetterCasing.Capitalize, false, words, true);
 
 		public static string StringJoinCamelCase(IPascalCaseExceptions exceptions, TwoLetterCasing twoLetterWords, bool preserveAllCaps, IEnumerable<string> words)
 			=> JoinCase(exceptions, twoLetterWords, preserveAllCaps, words, true);
 
-		private static string JoinCase(IPascalCaseExceptions exceptions, TwoLetterCasing twoLetterWords, bool preserveAllCaps, IEnumerable<string> words, bool camel)
+		private static string JoinCase(IPascalCaseExceptions? exceptions, TwoLetterCasing twoLetterWords, bool preserveAllCaps, IEnumerable<string> words, bool camel)
 		{
 			if (words == null)
 				throw new ArgumentNullException(nameof(words));

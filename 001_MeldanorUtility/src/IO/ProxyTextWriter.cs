@@ -33,6 +33,12 @@ namespace Meldanor.Utility.IO
             return new ProxyTextWriterAny(this, LeaveOpen);
         }
 
+        public ProxyTextWriter(TTextWriter subject, bool leaveOpen)
+        {
+            Subject = subject ?? throw new ArgumentNullException(nameof(subject));
+            LeaveOpen = leaveOpen;
+        }
+
         public TTextWriter Subject { get; }
         public bool LeaveOpen { get; }
         public bool IsDisposed { get; protected set; }
