@@ -137,6 +137,12 @@ namespace Meldanor.Utility
   {
     private readonly Func<TIn, TOut> selector;
 
+    public CollectionProjection(TSource source, Func<TIn, TOut> selector)
+    {
+      Source = source ?? throw new ArgumentNullException(nameof(source));
+      this.selector = selector ?? throw new ArgumentNullException(nameof(selector));
+    }
+
     /// <summary>Returns the wrapped collection.</summary>
     public TSource Source { get; }
 

@@ -345,7 +345,7 @@ namespace Meldanor.Utility.Linq
             foreach (var token in terms)
             {
                 query = addTermPredicate(query, token);
-                if (token.TryParseInteger(out var tokenAsNumber))
+                if (token.TryParseInteger(out int tokenAsNumber))
                     query = addIntPredicate(query, tokenAsNumber);
             }
 
