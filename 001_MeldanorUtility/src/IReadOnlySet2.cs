@@ -11,16 +11,4 @@ namespace Meldanor.Utility
 
         bool TryGetValue(T equalValue, [MaybeNullWhen(false)] out T actualValue);
     }
-
-    /// <summary>Shared empty read-only sets.</summary>
-    public static class ImmutableHashSet2
-    {
-        public static IReadOnlySet2<T> Empty<T>()
-            => EmptySet<T>.Instance;
-
-        private static class EmptySet<T>
-        {
-            public static readonly IReadOnlySet2<T> Instance = new ReadOnlyHashSetWrapper<T>(new HashSet<T>());
-        }
-    }
 }

@@ -63,4 +63,16 @@ namespace Meldanor.Utility
         public bool SetEquals(IEnumerable<T> other)
             => this.hashSet.SetEquals(other);
     }
+
+    /// <summary>Shared empty read-only sets.</summary>
+    public static class ImmutableHashSet2
+    {
+        public static IReadOnlySet2<T> Empty<T>()
+            => EmptySet<T>.Instance;
+
+        private static class EmptySet<T>
+        {
+            public static readonly IReadOnlySet2<T> Instance = new ReadOnlyHashSetWrapper<T>(new HashSet<T>());
+        }
+    }
 }
