@@ -9,6 +9,7 @@ namespace Meldanor.Utility
 	{
 		protected CommonOneOf() : base() { }
 		public CommonOneOf(T0 t0) : base(0, t0, default(T1)) { }
+		public CommonOneOf(T1 t1) : base(1, default(T0), t1) { }
 
 		public TCommon AsCommon => Match(tc => tc);
 
@@ -46,6 +47,8 @@ namespace Meldanor.Utility
 		where T2 : TCommon
 	{
 		public CommonOneOf(T0 t0) : base(0, t0, default(T1), default(T2)) { }
+		public CommonOneOf(T1 t1) : base(1, default(T0), t1, default(T2)) { }
+		public CommonOneOf(T2 t2) : base(2, default(T0), default(T1), t2) { }
 
 		public TCommon AsCommon => Match(tc => tc);
 
@@ -88,6 +91,9 @@ namespace Meldanor.Utility
 		where T3 : TCommon
 	{
 		public CommonOneOf(T0 t0) : base(0, t0, default(T1), default(T2), default(T3)) { }
+		public CommonOneOf(T1 t1) : base(1, default(T0), t1, default(T2), default(T3)) { }
+		public CommonOneOf(T2 t2) : base(2, default(T0), default(T1), t2, default(T3)) { }
+		public CommonOneOf(T3 t3) : base(3, default(T0), default(T1), default(T2), t3) { }
 
 		public TCommon AsCommon => Match(tc => tc);
 
@@ -135,6 +141,10 @@ namespace Meldanor.Utility
 		where T4 : TCommon
 	{
 		public CommonOneOf(T0 t0) : base(0, t0, default(T1), default(T2), default(T3), default(T4)) { }
+		public CommonOneOf(T1 t1) : base(1, default(T0), t1, default(T2), default(T3), default(T4)) { }
+		public CommonOneOf(T2 t2) : base(2, default(T0), default(T1), t2, default(T3), default(T4)) { }
+		public CommonOneOf(T3 t3) : base(3, default(T0), default(T1), default(T2), t3, default(T4)) { }
+		public CommonOneOf(T4 t4) : base(4, default(T0), default(T1), default(T2), default(T3), t4) { }
 
 		public TCommon AsCommon => Match(tc => tc);
 

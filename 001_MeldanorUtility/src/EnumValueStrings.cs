@@ -12,7 +12,7 @@ namespace Meldanor.Utility
         public static EnumValueStrings<TEnum>? CreateOrNull(IEnumerable<(string text, TEnum value)> stringsAndValues, int nameCount, DuplicateNameHandling handling)
         {
 
-            var success = stringsAndValues.TryEnumerate(out var enumerator);
+            var success = stringsAndValues.TryEnumerate(out INonEmptyEnumerable<(string text, TEnum value)>? enumerator);
             if (success)
             {
                 return new EnumValueStrings<TEnum>(enumerator, nameCount, handling);

@@ -6,7 +6,7 @@ namespace Meldanor.Utility {
     /// <summary>Represents an optional value of type T. An absent value is represented by 
     /// the default <see cref="Some{T}"/> value instance. This is intended to work with the C# <c>foreach</c> statement to 
     /// enumerate a <see cref="Some{T}"/> as if it were actually a collection or <see cref="IEnumerable{T}"/>.</summary>
-    public readonly struct Some<T> : IEnumerable<T>, IReadOnlyCollection<T>, IReadOnlyList<T> {
+    public readonly struct Some<T> : IEnumerable<T>, IReadOnlyCollection<T>, IReadOnlyList<T>, IMaybeHas<T> {
         private readonly Boolean hasValue;
         private readonly T value;
         public static implicit operator T(Some<T> some) {

@@ -1044,7 +1044,7 @@ namespace Meldanor.Utility.Reflection
             // members don't have an instance pased to them if they're accessed normally.
 
             var delegateReturnType = delegateType.GetMethod("Invoke").ReturnType;
-            if (methodInfo.ReturnType != delegateReturnType)
+            if (!delegateReturnType.IsAssignableFrom(methodInfo.ReturnType))
             {
                 throw new ArgumentException("The return-type of the specified Delegate Type ({0}) does not match the return-type of the specified MethodInfo: {1}.".Fmt(delegateReturnType, methodInfo.ReturnType), nameof(delegateType));
             }
