@@ -98,7 +98,7 @@ namespace Meldanor.Utility.Data
 			var singleItem = GetValue(item);
 			ObjectDataReader<TValue> dataReader = new ObjectDataReader<TValue>(
 				ChildObjectDataReaderMap,
-				singleItem.Single()
+				Enumerable2.Single(singleItem)
 			);
 
 			return dataReader;

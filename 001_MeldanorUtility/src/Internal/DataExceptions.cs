@@ -18,13 +18,13 @@ namespace Meldanor.Utility.Internal
     public static class DataExceptions
     {
         /// <summary>
-        /// If the caller omits inMethod, CallerMemberName supplies the name of the calling member.
+        /// If the caller omits methodName, CallerMemberName supplies the name of the calling member.
         /// columnName may be null, in which case the name is looked up on the record.
         /// </summary>
-        public static DataException CreateDataException( IDataRecord record, String? columnName, Int32 columnIndex, Exception ex, String expectedTypeName, [CallerMemberName] String inMethod = null )
+        public static DataException CreateDataException( IDataRecord record, String? columnName, Int32 ordinal, Exception cause, String expectedTypeName, [CallerMemberName] String methodName = null )
         {
             if( record          == null ) throw new ArgumentNullException( nameof( record       ) );
-            if( ex              == null ) throw new ArgumentNullException( nameof( ex           ) );
+            if( cause           == null ) throw new ArgumentNullException( nameof( cause        ) );
             if( expectedTypeName== null ) throw new ArgumentNullException( nameof( expectedTypeName) );
 
             // An out-of-range index is recorded as text instead of letting a second exception
@@ -33,7 +33,7 @@ namespace Meldanor.Utility.Internal
             {
                 try
                 {
-                    columnName = record.GetName( columnIndex );
+                    columnName = record.GetName( ordinal );
                 }
                 catch( IndexOutOfRangeException iorex )
                 {
@@ -45,7 +45,7 @@ namespace Meldanor.Utility.Internal
             // Any exception from GetDataTypeName is caught here and recorded as text.
             try
             {
-                dataTypeName = record.GetDataTypeName( columnIndex );
+                dataTypeName = record.GetDataTypeName( ordinal );
             }
             catch( Exception ex2 )
             {
@@ -58,7 +58,7 @@ namespace Meldanor.Utility.Internal
             // the type name.
             try
             {
-                fieldType = record.GetFieldType( columnIndex );
+                fieldType = record.GetFieldType( ordinal );
             }
             catch( Exception ex2 )
             {
@@ -82,24 +82,24 @@ namespace Meldanor.Utility.Internal
 
             String message = String.Empty;
             // A trailer appended after the inner message, carrying every gathered detail; a null
-            // inMethod shows as "None".
-            String baseExMessage = " (columnName: \"{0}\", columnIndex: {1}, dataTypeName: {2}, fieldType: {3}, methodName: {4})".FmtInv( columnName, columnIndex, dataTypeName, fieldTypeName, inMethod ?? "None" );
+            // methodName shows as "None".
+            String baseExMessage = " (columnName: \"{0}\", columnIndex: {1}, dataTypeName: {2}, fieldType: {3}, methodName: {4})".FmtInv( columnName, ordinal, dataTypeName, fieldTypeName, methodName ?? "None" );
             
             // Only cast failures get the explanatory prefix. For any other exception the message
             // starts with the inner exception's own message.
-            if( ex is InvalidCastException )
+            if( cause is InvalidCastException )
             {
-                message = "DataReader consumer expected column \"{0}\" (ordinal {1}) to have type \"{2}\" but column actually has type \"{3}\" ({4}): ".FmtInv( columnName, columnIndex, expectedTypeName, fieldTypeName, dataTypeName );
+                message = "DataReader consumer expected column \"{0}\" (ordinal {1}) to have type \"{2}\" but column actually has type \"{3}\" ({4}): ".FmtInv( columnName, ordinal, expectedTypeName, fieldTypeName, dataTypeName );
             }
 
             // The original exception becomes InnerException. In Data, the "fieldType" entry holds
             // the Type object, or null if the lookup failed.
-            return new DataException( message + ex.Message + baseExMessage, ex )
+            return new DataException( message + cause.Message + baseExMessage, cause )
             {
                 Data = {
                     { "columnName", columnName },
                     { "expectedTypeName", expectedTypeName },
-                    { "columnIndex", columnIndex },
+                    { "columnIndex", ordinal },
                     { "dataTypeName", dataTypeName },
                     { "fieldType", fieldType }
                 }
