@@ -59,7 +59,7 @@ namespace Meldanor.Utility {
 			}
 			// Every async threshold depends on this size, so construction fails with
 			// NotSupportedException when it can't be obtained.
-			if (streamWriter.TryGetCharBufferInfo(out int charBufferSize, out int byteBufferSize)) {
+			if (streamWriter.TryGetCharBufferInfo(out int charBufferSize, out _)) {
 				this.bufferSize = charBufferSize;
 			} else {
 				throw new NotSupportedException("Cannot get StreamWriter character buffer size.");

@@ -57,7 +57,7 @@ namespace Meldanor.Utility
 
 			foreach (StopwatchLogEntry entry in this.entries)
 			{
-				string line = lineFormat.FormatInvariant(entry.Elapsed, entry.Message);
+				string line = lineFormat.FmtInv(entry.Elapsed, entry.Message);
 				await writer.WriteAsync(line).ConfigureAwait(false);
 			}
 		}
