@@ -7,7 +7,7 @@ namespace Meldanor.Utility
 {
     internal static class EnvironmentPathsFactory
     {
-        private static readonly char[] _sep = new[] { ';' };
+        private static readonly char[] _sep = new[] { Path.PathSeparator };
 
         public static EnvironmentPaths Create(string pathEnvironmentVariable)
         {

@@ -108,10 +108,7 @@ namespace Meldanor.Utility
 				// But otherwise if we're using the other style constructor HttpContentHeaders(), then we'll just use CreateHttpContentHeaders()
 				hdrs = CreateHttpContentHeaders();
 				var contentLength = getContentLength?.Invoke(); // NOTE: If the caller supplied an `null` function reference then this is fine.
-				if( contentLength.HasValue )
-				{
-					hdrs.ContentLength = contentLength.Value;
-				}
+				hdrs.ContentLength = contentLength;
 			}
 
 			if( headers == null )

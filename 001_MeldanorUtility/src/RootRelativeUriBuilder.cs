@@ -94,8 +94,8 @@ namespace Meldanor.Utility
 			// * If '?' exists but not '#', then: put everything before '?' in path, everything behind '?' in query and since '#' doesn't exist, fragment is null.
 			// * If only '#' exists then everything before '#' goes in path, everything behind '#' goes in fragment and query is null.
 
-			Int32 pindQ = value.IndexOfOrd( '?' );
-			Int32 pindH = value.LastIndexOf( '#' );
+			Int32 pindH = value.IndexOfOrd( '#' );
+			Int32 pindQ = pindH == -1 ? value.IndexOfOrd( '?' ) : value.IndexOf( '?', 0, pindH );
 
 			if( pindQ == -1 && pindH == -1 )
 				return (value, null, null);
@@ -424,6 +424,7 @@ namespace Meldanor.Utility
 
 		////////////////////////////////////////////////////////////////////////////////////////////
 		// FRAGMENT
+		private static readonly char[] _encodedFragmentBadChars = new[] { ':', '#', '[', ']' };
 
 		public RootRelativeUriBuilder SetFragment( String value, Boolean valueIsEncoded )
 		{
@@ -439,7 +440,7 @@ namespace Meldanor.Utility
 
 				if( valueIsEncoded )
 				{
-					ValidateEncodedUriComponent( value, _encodedPathBadChars, nameof(value) );
+					ValidateEncodedUriComponent( value, _encodedFragmentBadChars, nameof(value) );
 				}
 				else
 				{

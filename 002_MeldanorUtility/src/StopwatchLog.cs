@@ -27,7 +27,7 @@ namespace Meldanor.Utility
 
 		public TimeSpan Elapsed => this.stopwatch.Elapsed;
 
-		public const string MillisecondsFormat = "{0:fff}ms - {1}\r\n";
+		public const string MillisecondsFormat = "{2:000}ms - {1}\r\n";
 
 		#region Write
 
@@ -42,7 +42,7 @@ namespace Meldanor.Utility
 				throw new ArgumentNullException(nameof(writer));
 
 			foreach (StopwatchLogEntry entry in this.entries)
-				writer.Write(lineFormat, entry.Elapsed, entry.Message);
+				writer.Write(lineFormat, entry.Elapsed, entry.Message, (long)entry.Elapsed.TotalMilliseconds);
 		}
 
 		public Task WriteAsync(TextWriter writer)
@@ -57,7 +57,7 @@ namespace Meldanor.Utility
 
 			foreach (StopwatchLogEntry entry in this.entries)
 			{
-				string line = lineFormat.FmtInv(entry.Elapsed, entry.Message);
+				string line = lineFormat.FmtInv(entry.Elapsed, entry.Message, (long)entry.Elapsed.TotalMilliseconds);
 				await writer.WriteAsync(line).ConfigureAwait(false);
 			}
 		}

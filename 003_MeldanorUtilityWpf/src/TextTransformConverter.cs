@@ -175,7 +175,7 @@ namespace Meldanor.Utility.Wpf
                return culture.TextInfo.ToTitleCase(value);
 
             case CultureTextTransformation.ToUpperCase:
-               return CultureInfo.InvariantCulture.TextInfo.ToUpper(value);
+               return culture.TextInfo.ToUpper(value);
 
             case CultureTextTransformation.None:
             default:
