@@ -18,3 +18,4 @@ Console.WriteLine("B: Integer.Add(2, 3) = " + Integer.Add(2, 3));
 // F: data readers, CSV
 
 // G: streams, HTTP, files, exceptions
+Console.WriteLine("G: " + new RootRelativeUriBuilder("/search?q=1#top").AddQueryParameter("name", "John Doe"));
