@@ -66,17 +66,19 @@ namespace Meldanor.Utility {
 		}
 
 		private string ReadRawStringImpl( int length, Char[] charBuffer, Byte[] byteBuffer ) {
-			int totalCharsRead = 0;
+			int totalBytesSoFar = 0;
+			Decoder decoder = encoding.GetDecoder();
 			StringBuilder sb = null;
 
 			do { // `BaseStream.Read(...)` returns 0 if we've reached EOF, so this won't get stuck in an infinite loop.
-				int totalBytesRead = BaseStream.Read( byteBuffer, offset: 0, count: ( length - totalCharsRead ) > RAW_STRING_BUFFER_BYTE_COUNT ? RAW_STRING_BUFFER_BYTE_COUNT : length - totalCharsRead );
+				int totalBytesRead = BaseStream.Read( byteBuffer, offset: 0, count: ( length - totalBytesSoFar ) > RAW_STRING_BUFFER_BYTE_COUNT ? RAW_STRING_BUFFER_BYTE_COUNT : length - totalBytesSoFar );
 				if( totalBytesRead == 0 ) throw new IOException( "Encountered end-of-file" );
 
-				int charsRead = encoding.GetChars( byteBuffer, byteIndex: 0, totalBytesRead, charBuffer, charIndex: 0 );
+				bool isLastChunk = totalBytesSoFar + totalBytesRead == length;
+				int charsRead = decoder.GetChars( byteBuffer, byteIndex: 0, totalBytesRead, charBuffer, charIndex: 0, flush: isLastChunk );
 
 				// Fast path:
-				if( totalCharsRead == 0 && totalBytesRead == length ) {
+				if( totalBytesSoFar == 0 && isLastChunk ) {
 					return new string( charBuffer, 0, charsRead );
 				}
 
@@ -86,8 +88,8 @@ namespace Meldanor.Utility {
 
 				sb.Append( charBuffer, 0, charsRead );
 
-				totalCharsRead += charsRead;
-			} while( totalCharsRead < length );
+				totalBytesSoFar += totalBytesRead;
+			} while( totalBytesSoFar < length );
 
 			return sb == null ? string.Empty : sb.ToString();
 		}

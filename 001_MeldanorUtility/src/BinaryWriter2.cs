@@ -87,33 +87,33 @@ namespace Meldanor.Utility {
 		public void WriteNonNullPascal8String( string str ) {
 			if( str == null ) throw new ArgumentNullException( nameof( str ) );
 
-			Int32 charCount = str.Length;
+			Int32 byteCount = this.encoding.GetByteCount( str );
 
-			if( charCount > Byte.MaxValue ) throw new ArgumentException( "String length cannot exceed 255 characters, but the provided string is {0:N0} characters long.".Fmt( charCount ), nameof( str ) );
+			if( byteCount > Byte.MaxValue ) throw new ArgumentException( "String length cannot exceed 255 bytes, but the provided string is {0:N0} bytes long.".Fmt( byteCount ), nameof( str ) );
 
-			this.WriteByte( (Byte)charCount );
+			this.WriteByte( (Byte)byteCount );
 			this.WriteRawString( str );
 		}
 
 		public void WriteNonNullPascal16String( string str ) {
 			if( str == null ) throw new ArgumentNullException( nameof( str ) );
 
-			Int32 charCount = str.Length;
+			Int32 byteCount = this.encoding.GetByteCount( str );
 
-			if( charCount > UInt16.MaxValue ) throw new ArgumentException( "String length cannot exceed 65,535 characters, but the provided string is {0:N0} characters long.".Fmt( charCount ), nameof( str ) );
+			if( byteCount > UInt16.MaxValue ) throw new ArgumentException( "String length cannot exceed 65,535 bytes, but the provided string is {0:N0} bytes long.".Fmt( byteCount ), nameof( str ) );
 
-			this.WriteUInt16( (UInt16)charCount );
+			this.WriteUInt16( (UInt16)byteCount );
 			this.WriteRawString( str );
 		}
 
 		public void WriteNonNullPascal32String( string str ) {
 			if( str == null ) throw new ArgumentNullException( nameof( str ) );
 
-			Int32 charCount = str.Length;
+			Int32 byteCount = this.encoding.GetByteCount( str );
 
-			if( charCount > Int32.MaxValue ) throw new ArgumentException( "String length cannot exceed {0:N0} characters, but the provided string is {1:N0} characters long.".Fmt( Int32.MaxValue, charCount ), nameof( str ) );
+			if( byteCount > Int32.MaxValue ) throw new ArgumentException( "String length cannot exceed {0:N0} bytes, but the provided string is {1:N0} bytes long.".Fmt( Int32.MaxValue, byteCount ), nameof( str ) );
 
-			this.WriteInt32( charCount );
+			this.WriteInt32( byteCount );
 			this.WriteRawString( str );
 		}
 

@@ -22,7 +22,7 @@ namespace Meldanor.Utility
                 return isInfinity.Value;
 
             double zero = Math.Min(x, y);
-            return (Math.Max(x, y) - zero) <= 0.1;
+            return (Math.Max(x, y) - zero) <= 0.0001;
         }
 
 

@@ -229,18 +229,18 @@ namespace Meldanor.Utility
                 {
                     if (Symbol == CurrenciesDatabase.UnknownCurrencySymbol)
                     {
-                        // NOTE: if same symbol as we have in this struct as member, then result is invariably the same as if we returned with Amount.ToString(formatProvider)
-                        var asIsoText = Amount.ToString(providerAsNumbFormatInfo);
+                        // NOTE: if same symbol as we have in this struct as member, then result is invariably the same as if we returned with Amount.ToString("C", formatProvider)
+                        var asIsoText = Amount.ToString("C", providerAsNumbFormatInfo);
                         return asIsoText;
                     }
                     else
                     {
-                        return Amount.ToString(providerAsNumbFormatInfo);
+                        return Amount.ToString("C", providerAsNumbFormatInfo);
                     }
                 }
                 else if (providerAsNumbFormatInfo.CurrencySymbol == IsoCode)
                 {
-                    return Amount.ToString(providerAsNumbFormatInfo);
+                    return Amount.ToString("C", providerAsNumbFormatInfo);
                 }
                 else
                 {
@@ -249,7 +249,9 @@ namespace Meldanor.Utility
                     // read-only.
                     var asCloned = (NumberFormatInfo)providerAsNumbFormatInfo.Clone();
                     asCloned.CurrencySymbol = Symbol;
-                    return Amount.ToString(asCloned);
+                    if (CurrenciesDatabase.CurrenciesByIsoCode.TryGetValue(IsoCode, out var knownCurrency))
+                        asCloned.CurrencyDecimalDigits = knownCurrency.DecimalDigits;
+                    return Amount.ToString("C", asCloned);
                 }
             }
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 
@@ -92,7 +93,7 @@ public static partial class NumericExtensions
     /// </returns>
     /// <exception cref="ArgumentException"></exception>
     /// <exception cref="ArgumentOutOfRangeException"></exception>
-    public static string ToString(this ulong value, int toBase) => Convert.ToString((long)value, toBase);
+    public static string ToString(this ulong value, int toBase) => toBase == 10 ? value.ToString(CultureInfo.InvariantCulture) : Convert.ToString((long)value, toBase);
 
     /// <summary>Converts this value to <see cref="ulong" />.</summary>
     /// <param name="value">The value.</param>

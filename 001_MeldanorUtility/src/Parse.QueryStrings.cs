@@ -2,6 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
+using System.Net;
 using System.Text;
 
 
@@ -275,8 +276,8 @@ public static partial class Parse
     )
     {
         value ??= string.Empty;
-        key = Uri.UnescapeDataString(key);
-        value = Uri.UnescapeDataString(value);
+        key = WebUtility.UrlDecode(key);
+        value = WebUtility.UrlDecode(value);
         nvc.Add(key, value);
         sb.Length = 0;
     }

@@ -5,10 +5,10 @@ using System.Globalization;
 namespace Meldanor.Utility.Internal{
 public static class MoneyFormatCache{
 
-	private static readonly ConcurrentDictionary<ValueTuple<String,String,Int32>,NumberFormatInfo> _cached = new ConcurrentDictionary<ValueTuple<String,String,Int32>,NumberFormatInfo>();
+	private static readonly ConcurrentDictionary<ValueTuple<String,String,String>,NumberFormatInfo> _cached = new ConcurrentDictionary<ValueTuple<String,String,String>,NumberFormatInfo>();
 
-    private static NumberFormatInfo GetOrAdd( String isoCode, String symbol, CultureInfo userCulture, Func<ValueTuple<String,String,Int32>,CultureInfo,NumberFormatInfo> factory ){
-        var key = ( isoCode, symbol, userCulture.LCID );
+    private static NumberFormatInfo GetOrAdd( String isoCode, String symbol, CultureInfo userCulture, Func<ValueTuple<String,String,String>,CultureInfo,NumberFormatInfo> factory ){
+        var key = ( isoCode, symbol, userCulture.Name );
 
         return _cached.GetOrAdd( key, factory, userCulture );
     }
@@ -26,7 +26,7 @@ public static class MoneyFormatCache{
         }
     }
 
-    private static NumberFormatInfo FactoryForSymbol(  ValueTuple<String,String,Int32> key, CultureInfo userCulture ) {
+    private static NumberFormatInfo FactoryForSymbol(  ValueTuple<String,String,String> key, CultureInfo userCulture ) {
             
         var formatInfo = (NumberFormatInfo)userCulture.NumberFormat.Clone();
         formatInfo.CurrencySymbol = key.Item2;
@@ -38,7 +38,7 @@ public static class MoneyFormatCache{
         return NumberFormatInfo.ReadOnly( formatInfo );
     }
 
-    private static NumberFormatInfo FactoryForIsoCodeFallback( ValueTuple<String,String,Int32> key, CultureInfo userCulture ){
+    private static NumberFormatInfo FactoryForIsoCodeFallback( ValueTuple<String,String,String> key, CultureInfo userCulture ){
             
         var formatInfo = (NumberFormatInfo)userCulture.NumberFormat.Clone();
         formatInfo.CurrencySymbol = key.Item1;
