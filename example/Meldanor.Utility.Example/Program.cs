@@ -7,7 +7,7 @@ CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
 // A: dates and times
 
 // B: numbers, money, parsing
-Console.WriteLine("B: Integer.Add(2, 3) = " + Integer.Add(2, 3));
+Console.WriteLine("B: USD 1.10 + USD 2.205 = " + (Money.USD(1.10m) + Money.USD(2.205m)));
 
 // C: strings
 
