@@ -39,7 +39,7 @@ namespace Meldanor.Utility
                 return obj.GetHashCode();
             }
 
-            return EqualityComparer<T>.Default.GetHashCode(obj);
+            return Comparer is IEqualityComparer<T> eq ? eq.GetHashCode(obj!) : 0;
         }
 
         public int Compare([AllowNull] T x, [AllowNull] T y) => Comparer.Compare(x, y);

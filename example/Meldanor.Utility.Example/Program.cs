@@ -14,6 +14,8 @@ Console.WriteLine("B: Integer.Add(2, 3) = " + Integer.Add(2, 3));
 // D: collections
 
 // E: enums, reflection, type names
+var access = FileAccess.ReadWrite;
+Console.WriteLine("E: " + access + " without Write = " + access.Without(FileAccess.Write) + ", parsed \"0x2\" = " + EnumParser.TryParse<FileAccess>("0x2"));
 
 // F: data readers, CSV
 

@@ -48,7 +48,7 @@ public static class Enumerable2
     }
 
     /// <summary>
-    /// Returns an enumerable of numbers from start up to count, stepping by the value of step.
+    /// Returns an enumerable of count numbers from start, step apart.
     /// </summary>
     /// <exception cref="ArgumentOutOfRangeException">Thrown when count is less than 0.</exception>
     public static IEnumerable<int> Range(int start, int count, int step = 1)
@@ -57,7 +57,7 @@ public static class Enumerable2
             throw new ArgumentOutOfRangeException(nameof(count), count, "\'Value cannot be less than zero.");
 
         int v = start;
-        for (int i = start; i < count; i++)
+        for (int i = 0; i < count; i++)
         {
             yield return v;
             v += step;
@@ -290,6 +290,8 @@ public static class Enumerable2
     {
         if (values is null)
             throw new ArgumentNullException(nameof(values));
+
+        if (values.Count == 0) { yield return 0; yield break; }
 
         Stack<(int index, long value)> stack = new Stack<(int index, long value)>();
         stack.Push((0, 0));

@@ -891,7 +891,8 @@ namespace Meldanor.Utility.Reflection
             {
                 if (i == 0)
                 {
-                    ilGenerator.Emit(OpCodes.Ldarg_0);
+                    if (otherType.IsValueType) ilGenerator.Emit(OpCodes.Ldarga_S, (byte)0); // a struct's method takes the address of the instance
+                    else ilGenerator.Emit(OpCodes.Ldarg_0);
                 }
                 else if (i == 1)
                 {
@@ -911,7 +912,7 @@ namespace Meldanor.Utility.Reflection
                 }
             }
 
-            ilGenerator.EmitCall(OpCodes.Callvirt, methodInfo, null);
+            ilGenerator.EmitCall(otherType.IsValueType ? OpCodes.Call : OpCodes.Callvirt, methodInfo, null);
             ilGenerator.Emit(OpCodes.Ret);
 
             return dynMethod.CreateDelegate((Type)delegateType);
