@@ -14,6 +14,8 @@ Console.WriteLine("B: USD 1.10 + USD 2.205 = " + (Money.USD(1.10m) + Money.USD(2
 // D: collections
 
 // E: enums, reflection, type names
+var access = FileAccess.ReadWrite;
+Console.WriteLine("E: " + access + " without Write = " + access.Without(FileAccess.Write) + ", parsed \"0x2\" = " + EnumParser.TryParse<FileAccess>("0x2"));
 
 // F: data readers, CSV
 
