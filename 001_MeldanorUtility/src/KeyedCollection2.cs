@@ -80,7 +80,7 @@ namespace Meldanor.Utility
 
 			var dict = Dictionary;
 			if (dict != null)
-				dict[key] = value; // Avoid adding and throwing on duplicate, instead just set
+				if (dict.TryGetValue(key, out var old)) SetItem(Items.IndexOf(old), value); else Add(value); // Avoid adding and throwing on duplicate, instead just set
 			else // use array lookup, e.g. Items.IndexOf
 			{
 				var index = GetItemIndex(key);
@@ -242,7 +242,10 @@ namespace Meldanor.Utility
 				else return false; // no key-value found, not matching
 			}
 			else
-				return GetItemIndex(item.Key) >= 0; // found an index which matches the key, contains this key-value
+			{
+				var i = GetItemIndex(item.Key);
+				return i >= 0 && EqualityComparer<TItem>.Default.Equals(Items[i], item.Value); // found an index which matches the key and the value
+			}
 		}
 
 		void ICollection<KeyValuePair<TKey, TItem>>.CopyTo(KeyValuePair<TKey, TItem>[] array, int arrayIndex)
@@ -255,8 +258,6 @@ namespace Meldanor.Utility
 			}
 			else
 			{
-				if (ArgEx.IsInvalid<int>(arrayIndex, nameof(arrayIndex), 0, this.Items.Count, out var rangeError, false)) throw rangeError;
-
 				if (arrayIndex < 0) throw new ArgumentOutOfRangeException(nameof(arrayIndex), arrayIndex, "Value cannot be less than zero.");
 				if (this.Items.Count + arrayIndex > array.Length) throw new ArgumentOutOfRangeException(nameof(arrayIndex), arrayIndex, "The destination array index, combined with the number of items to copy, cannot exceed the size of the destination array.");
 

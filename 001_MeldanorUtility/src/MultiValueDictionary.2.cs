@@ -305,6 +305,7 @@ namespace Meldanor.Utility
 		/// views give 2.
 		/// </summary>
 		int ICollection<KeyValuePair<TKey, TValue>>.Count => CountValues;
+		int IReadOnlyCollection<KeyValuePair<TKey, TValue>>.Count => CountValues;
 		/// <summary>
 		/// Pairs can be added and removed through this interface, so it reports itself as writable.
 		/// </summary>

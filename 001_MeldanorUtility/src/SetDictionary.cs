@@ -402,6 +402,7 @@ namespace Meldanor.Utility;
 		/// enumeration and CopyTo produce.
 		/// </summary>
 		Int32 ICollection<KeyValuePair<TKey, TValue>>.Count { get => CountValues; }
+		Int32 IReadOnlyCollection<KeyValuePair<TKey, TValue>>.Count { get => CountValues; }
 
 		/// <summary>
 		/// The pair view accepts Add and Remove, so it reports itself as writable.

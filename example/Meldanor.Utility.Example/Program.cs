@@ -12,6 +12,7 @@ Console.WriteLine("B: Integer.Add(2, 3) = " + Integer.Add(2, 3));
 // C: strings
 
 // D: collections
+Console.WriteLine("D: " + new[] { "a", "b", "c" }.StringJoin(", ", " and "));
 
 // E: enums, reflection, type names
 
