@@ -12,6 +12,7 @@ Console.WriteLine("B: USD 1.10 + USD 2.205 = " + (Money.USD(1.10m) + Money.USD(2
 // C: strings
 
 // D: collections
+Console.WriteLine("D: " + new[] { "a", "b", "c" }.StringJoin(", ", " and "));
 
 // E: enums, reflection, type names
 var access = FileAccess.ReadWrite;
