@@ -3576,6 +3576,7 @@ public static class DataRecordExtensions
     [Pure]
     public static IConvertible? ToConvertibleOrNull( object value )
     {
+        if (value is null or DBNull) return null;
         // If the value is a native convertible (or is non-null string), no need to roll-up our own conversion.
         if (value is IConvertible convValue)
             return convValue;

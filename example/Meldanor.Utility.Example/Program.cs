@@ -16,5 +16,7 @@ Console.WriteLine("B: Integer.Add(2, 3) = " + Integer.Add(2, 3));
 // E: enums, reflection, type names
 
 // F: data readers, CSV
+var csv = new StringWriter(); csv.WriteCsvRow(new IConvertible[] { "a b", 12, 3.5 });
+Console.Write("F: WriteCsvRow(\"a b\", 12, 3.5) = " + csv);
 
 // G: streams, HTTP, files, exceptions

@@ -49,7 +49,7 @@ namespace Meldanor.Utility.Csv{
 					} else if( c == '\r' || c == '\n' ){
 						if( c == '\r' ){
 							if( reader.Peek() is Int32 next && next != -1 ){
-								if( (Char)next != '\n' ) throw new CsvParseException( "Invalid character after '\\r'.", yLine, xCol, (Char)next, '\n' );
+								if( (Char)next != '\n' ) throw new CsvParseException( "Invalid character after '\\r'.{0}", yLine, xCol, (Char)next, '\n' );
 								reader.Read();
 							} else {
 								break;
@@ -92,13 +92,14 @@ namespace Meldanor.Utility.Csv{
 						txt.Append( c );
 						state = State.InQuotedField;
 					} else {
+						state = State.AfterQuotedField;
 						goto case State.AfterQuotedField;
 					}
 					break;
 				case State.AfterQuotedField:
 					// After a closing quote only whitespace or the end of the field may follow.
 					if( c == ' ' ) continue;    // Skip whitespace.
-					if( c != ',' && c != '\r' && c != '\n' ) throw new CsvParseException( "Invalid character after '\"'.", yLine, xCol, c, ',', '\r', '\n' );
+					if( c != ',' && c != '\r' && c != '\n' ) throw new CsvParseException( "Invalid character after '\"'.{0}", yLine, xCol, c, ',', '\r', '\n' );
 					goto case State.InUnquotedField; // process state
 
 				case State.InUnquotedField:
@@ -114,7 +115,7 @@ namespace Meldanor.Utility.Csv{
 							continue;
 						case '\r':
 							if( reader.Peek() is Int32 ni && ni != -1 ) {
-								if( (Char)ni != '\n' ) throw new CsvParseException( "Invalid character after \\r.", yLine, xCol, (Char)ni, '\n' );
+								if( (Char)ni != '\n' ) throw new CsvParseException( "Invalid character after \\r.{0}", yLine, xCol, (Char)ni, '\n' );
 								reader.Read();
 								goto case '\n';
 							}
@@ -130,7 +131,7 @@ namespace Meldanor.Utility.Csv{
 							xLine++;
 							break;
 						
-						case '"':throw new CsvParseException( "Invalid character in unquoted field.", yLine, xCol, c, ',', '\r', '\n' );
+						case '"':throw new CsvParseException( "Invalid character in unquoted field.{0}", yLine, xCol, c, ',', '\r', '\n' );
 						default:
 							txt.Append( c );
 							break;

@@ -8,7 +8,10 @@ namespace Meldanor.Utility.Data
 {
     public static class DataRecordWeakColumnMap
     {
-        private static readonly ConditionalWeakTable<IDataRecord, IReadOnlyDictionary<string, int>> _map = new ConditionalWeakTable<IDataRecord, IReadOnlyDictionary<string, int>>();
+        private static readonly ConditionalWeakTable<IDataRecord, IReadOnlyDictionary<string, int>> _mapInsAllow = new ConditionalWeakTable<IDataRecord, IReadOnlyDictionary<string, int>>();
+        private static readonly ConditionalWeakTable<IDataRecord, IReadOnlyDictionary<string, int>> _mapInsDisallow = new ConditionalWeakTable<IDataRecord, IReadOnlyDictionary<string, int>>();
+        private static readonly ConditionalWeakTable<IDataRecord, IReadOnlyDictionary<string, int>> _mapOrdAllow = new ConditionalWeakTable<IDataRecord, IReadOnlyDictionary<string, int>>();
+        private static readonly ConditionalWeakTable<IDataRecord, IReadOnlyDictionary<string, int>> _mapOrdDisallow = new ConditionalWeakTable<IDataRecord, IReadOnlyDictionary<string, int>>();
 
         public static IReadOnlyDictionary<string, int> GetColumnNameOrdinalMap([ValidatedNotNull] IDataRecord record, bool ignoreCase = true, bool allowDuplicateColumnNames = false)
         {
@@ -18,13 +21,13 @@ namespace Meldanor.Utility.Data
             if (ignoreCase)
             {
                 if (allowDuplicateColumnNames)
-                    return _map.GetValue(record, CreateMap_Ins_AllowDuplicateKeys);
-                return _map.GetValue(record, CreateMap_Ins_DisallowDuplicateKeys);
+                    return _mapInsAllow.GetValue(record, CreateMap_Ins_AllowDuplicateKeys);
+                return _mapInsDisallow.GetValue(record, CreateMap_Ins_DisallowDuplicateKeys);
             }
 
             if (allowDuplicateColumnNames)
-                return _map.GetValue(record, CreateMap_Ord_AllowDuplicateKeys);
-            return _map.GetValue(record, CreateMap_Ord_DisallowDuplicateKeys);
+                return _mapOrdAllow.GetValue(record, CreateMap_Ord_AllowDuplicateKeys);
+            return _mapOrdDisallow.GetValue(record, CreateMap_Ord_DisallowDuplicateKeys);
         }
 
 

@@ -76,6 +76,7 @@ namespace Meldanor.Utility.Data
 			var value = func(item);
 			return !value.HasValue;
 		}
+		public override object? GetValueAsObject(T item) => func(item);
 	}
 	public class ComplexScalarFuncObjectColumn<T, TValue> : FuncObjectColumn<T, TValue>
 	{

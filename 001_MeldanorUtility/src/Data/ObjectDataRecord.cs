@@ -87,10 +87,11 @@ public abstract class ObjectDataRecord<T> : IDataRecord
         {
             var s = stringCol.GetValue(CurrentItem);
             if (buffer is null) return s.Length;
-            int lenoffset = Math.Abs(s.Length - (int)dataOffset);
+            int lenoffset = Math.Max(0, s.Length - (int)dataOffset);
             length = Math.Min(length, lenoffset);
-            int bufOffset = Math.Abs(buffer.Length - bufferOffset);
+            int bufOffset = Math.Max(0, buffer.Length - bufferOffset);
             length = Math.Min(length, bufOffset);
+            if (length == 0) return 0;
             s.CopyTo((int)dataOffset, buffer, bufferOffset, length);
             return length;
         }
@@ -101,10 +102,11 @@ public abstract class ObjectDataRecord<T> : IDataRecord
     {
         var array = col.GetValue(CurrentItem);
 
-        int lenOffset = Math.Abs(array.Length - (int)dataOffset);
+        int lenOffset = Math.Max(0, array.Length - (int)dataOffset);
         length = Math.Min(length, lenOffset);
-        int bufOffset = Math.Abs(buffer.Length - bufferOffset);
+        int bufOffset = Math.Max(0, buffer.Length - bufferOffset);
         length = Math.Min(length, bufOffset);
+        if (length == 0) return 0;
 
         Array.Copy(array, dataOffset, buffer, bufferOffset, length);
 

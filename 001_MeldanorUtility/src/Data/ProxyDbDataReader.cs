@@ -29,7 +29,6 @@ public class ProxyDbDataReader(DbDataReader dbDataReader,bool leaveOpen) : BaseD
     
     protected override void Dispose(bool disposing)
     {
-        Subject.Dispose();
         base.Dispose(disposing);
     }
 
