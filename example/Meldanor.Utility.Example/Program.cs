@@ -19,6 +19,8 @@ var access = FileAccess.ReadWrite;
 Console.WriteLine("E: " + access + " without Write = " + access.Without(FileAccess.Write) + ", parsed \"0x2\" = " + EnumParser.TryParse<FileAccess>("0x2"));
 
 // F: data readers, CSV
+var csv = new StringWriter(); csv.WriteCsvRow(new IConvertible[] { "a b", 12, 3.5 });
+Console.Write("F: WriteCsvRow(\"a b\", 12, 3.5) = " + csv);
 
 // G: streams, HTTP, files, exceptions
 Console.WriteLine("G: " + new RootRelativeUriBuilder("/search?q=1#top").AddQueryParameter("name", "John Doe"));
