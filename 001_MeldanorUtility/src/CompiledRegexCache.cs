@@ -34,6 +34,10 @@ namespace Meldanor.Utility
 
 			if (options.Has(RegexOptions.Compiled))
 			{
+				if (_regexStore.TryGetValue((pattern, options), out regex))
+					return true;
+				if (_regexStore.Count >= MaxCachedRegex)
+					return false;
 				regex = _regexStore.GetOrAdd((pattern, options), CreateRegex);
 				return true;
 			}
@@ -43,9 +47,6 @@ namespace Meldanor.Utility
 
 		private static Regex CreateRegex((string Pattern, RegexOptions Options) key)
 		{
-			if (_regexStore.Count >= MaxCachedRegex)
-				throw new InvalidOperationException("The maximum number of cached regular-expressions has been exceeded.");
-
 			return new Regex(key.Pattern, key.Options);
 		}
 

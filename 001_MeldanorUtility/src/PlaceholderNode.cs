@@ -226,7 +226,7 @@ namespace Meldanor.Utility
                 }
                 case PlaceholderNodeType.IfSet:
                 {
-                    var hasIfValue = getValue (Text) != null;
+                    var hasIfValue = getValue (Text).IsSet ();
                     if (hasIfValue)
                     {
                         foreach (var child in Children)
@@ -236,7 +236,7 @@ namespace Meldanor.Utility
                 }
                 case PlaceholderNodeType.IfNotSet:
                 {
-                    var hasIfValue = getValue (Text) != null;
+                    var hasIfValue = getValue (Text).IsSet ();
                     if (!hasIfValue)
                     {
                         foreach (var child in Children)

@@ -364,6 +364,7 @@ public static partial class StringBuilderExtensions
 	{
 		if (sb is null) throw new ArgumentNullException(nameof(sb));
 		if (value == 0) return sb.Append('0');
+		if (value == int.MinValue) return sb.Append("-2147483648");
 		if (value >= 1 && value <= 9) return sb.Append((char)('0' + value));
 
 		int x = value;
@@ -651,6 +652,7 @@ public static partial class StringBuilderExtensions
 	public static int IndexOf(this StringBuilder haystack, char c)
 	{
 		if (haystack is null) throw new ArgumentNullException(nameof(haystack));
+		if (haystack.Length == 0) return -1;
 		return IndexOf(haystack, c, 0, haystack.Length);
 	}
 

@@ -340,7 +340,6 @@ public ref struct StringBuilderChunkReverseEnumerator
     /// <exception cref="InvalidOperationException">No chunk is current.</exception>
     public bool MoveNext()
     {
-        if (ReferenceEquals(current, tail)) return false;
         if (chunkCount == 0 || distance >= (chunkCount - 1)) return false;
 
         if (distance == -1)

@@ -242,7 +242,7 @@ namespace Meldanor.Utility
 			if (string.IsNullOrWhiteSpace(value))
 				return Array.Empty<string>();
 
-			if (value.IndexOf('"') == -1 && value.IndexOf(',') == -1)
+			if (splitOn != SplitOn.Commas && value.IndexOf('"') == -1 && value.IndexOf(',') == -1)
 				return value.SplitOnWhiteSpace();	// Simple case!
 
 			var splitOnWhiteSpace = (splitOn == SplitOn.WhiteSpace || splitOn == SplitOn.WhiteSpaceAndCommas);
@@ -309,6 +309,7 @@ namespace Meldanor.Utility
 							addCurrentRun();
 							continue;
 						}
+						else if (char.IsWhiteSpace(c)) continue;
 						else if (c == '\\' && quotes == EscapeQuotes.Backslash)
 						{
 							returnToState = TermSplit2State.Else;

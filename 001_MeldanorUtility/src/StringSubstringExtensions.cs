@@ -170,13 +170,13 @@ namespace Meldanor.Utility
 			{
 				if (start < 0)
 					start = 0;
-				else if (start > value.Length && value.Length > 0)
+				else if (start > value.Length)
 					return string.Empty;
 
 				if (end < 0)
 					return string.Empty;
-				else if (end > value.Length && value.Length > 0)
-					return string.Empty;
+				else if (end > value.Length)
+					end = value.Length;
 			}
 
 			count = end - start;

@@ -53,7 +53,7 @@ namespace Meldanor.Utility
                         word.Length = 0;
                         willTitleCase = true;
                         output.Append (c);
-                        isFirstWordAfterStop = false;
+                        isFirstWordAfterStop = IsStop (c);
                         isFirstWordAfterLastComma = false;
                     }
                     else

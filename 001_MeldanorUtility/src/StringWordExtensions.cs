@@ -541,18 +541,18 @@ namespace Meldanor.Utility
             if (customDelimiter.HasValue)
             {
                 string escapedCustomDelimiter = Regex.Escape(customDelimiter.Value.ToString());
-                pattern = Invariant($"(?:\\b|{escapedCustomDelimiter}){Regex.Escape(needle)}(?:\\b|{escapedCustomDelimiter})");
+                pattern = Invariant($"(?:\\b|{escapedCustomDelimiter})(?<w>{Regex.Escape(needle)})(?:\\b|{escapedCustomDelimiter})");
             }
             else
             {
-                pattern = @"\b" + Regex.Escape(needle) + @"\b";
+                pattern = @"\b(?<w>" + Regex.Escape(needle) + @")\b";
             }
 
             Match match = Regex.Match(substr, pattern, regexOptions);
             if (!match.Success)
                 return -1;
 
-            return match.Index;
+            return substrStartIndex + match.Groups["w"].Index;
         }
 
         private static int IndexOfWordImpl(

@@ -61,6 +61,7 @@ namespace Meldanor.Utility.IO
             : base(subject, leaveOpen)
         {
             indentText = indentString ?? throw new ArgumentNullException(nameof(indentString));
+            indentTextFast = Indentations.IsFastIndentStringSupported(indentText);
             indentLevel = initialLevel;
             IndentEmptyLines = indentEmptyLines;
         }
@@ -130,6 +131,54 @@ namespace Meldanor.Utility.IO
         }
 
         public override void WriteLine(long value)
+        {
+            writeLineCallDepth++;
+            try
+            {
+                OnBeforeWrite(true);
+                Subject.WriteLine(value);
+                OnAfterWriteLine();
+            }
+            finally
+            {
+                writeLineCallDepth--;
+            }
+        }
+
+        [CLSCompliant(false)]
+        public override void Write(ulong value)
+        {
+            OnBeforeWrite(true);
+            Subject.Write(value);
+            OnAfterWrite(true);
+        }
+
+        [CLSCompliant(false)]
+        public override void WriteLine(ulong value)
+        {
+            writeLineCallDepth++;
+            try
+            {
+                OnBeforeWrite(true);
+                Subject.WriteLine(value);
+                OnAfterWriteLine();
+            }
+            finally
+            {
+                writeLineCallDepth--;
+            }
+        }
+
+        [CLSCompliant(false)]
+        public override void Write(uint value)
+        {
+            OnBeforeWrite(true);
+            Subject.Write(value);
+            OnAfterWrite(true);
+        }
+
+        [CLSCompliant(false)]
+        public override void WriteLine(uint value)
         {
             writeLineCallDepth++;
             try
