@@ -10,6 +10,8 @@ CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
 Console.WriteLine("B: Integer.Add(2, 3) = " + Integer.Add(2, 3));
 
 // C: strings
+var title = "the lord of the rings";
+Console.WriteLine("C: \"" + title + "\".ToTitleCase2() = " + title.ToTitleCase2());
 
 // D: collections
 
