@@ -10,6 +10,8 @@ CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
 Console.WriteLine("B: USD 1.10 + USD 2.205 = " + (Money.USD(1.10m) + Money.USD(2.205m)));
 
 // C: strings
+var title = "the lord of the rings";
+Console.WriteLine("C: \"" + title + "\".ToTitleCase2() = " + title.ToTitleCase2());
 
 // D: collections
 Console.WriteLine("D: " + new[] { "a", "b", "c" }.StringJoin(", ", " and "));
