@@ -110,7 +110,7 @@ public readonly struct AnyDateTime :
 
     /// <inheritdoc cref="System.DateTime.System.DateTime(int, int, int, int, int, int, int)"/>
     /// <exception cref="ArgumentOutOfRangeException">
-    /// Input <paramref name="timeOfDay"/> is negative or exceeds
+    /// Input <paramref name="timeOfDay"/> is negative or reaches
     /// 24 hours.
     /// </exception>
     public AnyDateTime(
@@ -120,12 +120,12 @@ public readonly struct AnyDateTime :
         TimeSpan  timeOfDay = default
     )
     {
-        if (timeOfDay.TotalHours < 0 || timeOfDay.TotalHours > 24)
+        if (timeOfDay.TotalHours < 0 || timeOfDay.TotalHours >= 24)
             throw new ArgumentOutOfRangeException(
                 paramName: nameof(timeOfDay),
                 actualValue: timeOfDay,
                 message: "Value cannot be negative, " +
-                         "and cannot exceed 24 hours.");
+                         "and must be less than 24 hours.");
 
         this.dateTimeValue = new System.DateTime(year,
                                                  month,
@@ -412,37 +412,17 @@ public readonly struct AnyDateTime :
         left.Difference(right);
 
     private static OneOf<AnyDateTime, UtcDateTime, System.DateTimeOffset> DetermineKind(
-        System.DateTimeOffset dtoAssumeUtc,
+        string input,
+        IFormatProvider? formatProvider,
         System.DateTimeOffset dtoDefault)
     {
-        var offsetSpecifierOpt = DetermineOffsetSpecifier(dtoAssumeUtc, dtoDefault);
-        
-        if (offsetSpecifierOpt is { } offsetSpecifier)
-            return offsetSpecifier == TimeSpan.Zero ? 
-                new UtcDateTime(dtoDefault) : dtoDefault;
-        
-        return new AnyDateTime(dtoDefault.DateTime);
-    }
+        // Only text without an offset specifier parses to Unspecified kind, whatever the host zone.
+        System.DateTime.TryParse(input, formatProvider, DateTimeStyles.AllowWhiteSpaces | DateTimeStyles.RoundtripKind, out var dt);
+        if (dt.Kind == DateTimeKind.Unspecified)
+            return new AnyDateTime(dtoDefault.DateTime);
 
-    private static TimeSpan? DetermineOffsetSpecifier(System.DateTimeOffset dtoAssumeUtc, System.DateTimeOffset dtoDefault)
-    {
-        if (dtoAssumeUtc.Offset == TimeSpan.Zero)
-        {
-            if (dtoDefault.Offset != TimeSpan.Zero)
-                return null;
-
-            return TimeSpan.Zero;
-        }
-        else
-        {
-            if (dtoDefault.Offset == dtoAssumeUtc.Offset)
-                return dtoAssumeUtc.Offset;
-        }
-
-        // Both parses yield the same offset whenever the input
-        // specifies one, so this is not expected to be reached.
-        throw new InvalidOperationException(
-            message: "Unexpected Default vs. AssumedUtc output Offset values.");
+        return dtoDefault.Offset == TimeSpan.Zero ?
+            new UtcDateTime(dtoDefault) : dtoDefault;
     }
 
     /// <summary>
@@ -470,16 +450,6 @@ public readonly struct AnyDateTime :
     /// </returns>
     public static OneOf<AnyDateTime, UtcDateTime, System.DateTimeOffset> Parse(string input)
     {
-        // Parse assuming UTC when the input specifies no offset.
-        var dtoAssumeUtc =
-            System.DateTimeOffset.Parse(input: input,
-                                        formatProvider: CultureInfo.CurrentCulture,
-                                        styles: DateTimeStyles.AllowLeadingWhite
-                                              | DateTimeStyles.AllowTrailingWhite
-                                              | DateTimeStyles.AllowInnerWhite
-                                              | DateTimeStyles.AssumeUniversal
-                                        );
-
         // Parse assuming local time when the input specifies no offset.
         var dtoDefault =
             System.DateTimeOffset.Parse(input: input,
@@ -487,7 +457,7 @@ public readonly struct AnyDateTime :
                                         styles: DateTimeStyles.AllowWhiteSpaces
                                         );
 
-        return DetermineKind(dtoAssumeUtc, dtoDefault);
+        return DetermineKind(input, CultureInfo.CurrentCulture, dtoDefault);
     }
 
     /// <summary>
@@ -519,16 +489,6 @@ public readonly struct AnyDateTime :
     /// </remarks>
     public static OneOf<AnyDateTime, UtcDateTime, System.DateTimeOffset> ParseInv(string input)
     {
-        // Parse assuming UTC when the input specifies no offset.
-        var dtoAssumeUtc =
-            System.DateTimeOffset.Parse(input: input,
-                                        formatProvider: CultureInfo2.InvariantCultureWithIso8601,
-                                        styles: DateTimeStyles.AllowLeadingWhite
-                                                | DateTimeStyles.AllowTrailingWhite
-                                                | DateTimeStyles.AllowInnerWhite
-                                                | DateTimeStyles.AssumeUniversal
-                                        );
-
         // Parse assuming local time when the input specifies no offset.
         var dtoDefault =
             System.DateTimeOffset.Parse(input: input,
@@ -536,7 +496,7 @@ public readonly struct AnyDateTime :
                                         styles: DateTimeStyles.AllowWhiteSpaces
                                         );
 
-        return DetermineKind(dtoAssumeUtc, dtoDefault);
+        return DetermineKind(input, CultureInfo2.InvariantCultureWithIso8601, dtoDefault);
     }
 
     /// <inheritdoc cref="Parse(string)"/>
@@ -603,20 +563,9 @@ public readonly struct AnyDateTime :
                                            out var dtoDefault
             );
 
-        // Parse assuming UTC when the input specifies no offset.
-        var r2 =
-            System.DateTimeOffset.TryParse(input: input,
-                                           formatProvider: formatProvider,
-                                           styles: DateTimeStyles.AllowLeadingWhite
-                                                 | DateTimeStyles.AllowTrailingWhite
-                                                 | DateTimeStyles.AllowInnerWhite
-                                                 | DateTimeStyles.AssumeUniversal,
-                                           out var dtoAssumeUtc
-            );
-
-        if (r1 && r2)
+        if (r1)
         {
-            parsed = DetermineKind(dtoAssumeUtc, dtoDefault);
+            parsed = DetermineKind(input, formatProvider, dtoDefault);
             return true;
         }
         
@@ -664,13 +613,7 @@ public readonly struct AnyDateTime :
                                                 styles: DateTimeStyles.RoundtripKind,
                                                 out var dateTimeOffset))
         {
-            if (dateTimeOffset.Offset == System.TimeSpan.Zero)
-            {
-                parsed = new UtcDateTime(dateTimeOffset);
-                return true;
-            }
-
-            else if (System.DateTime.TryParseExact(input,
+            if (System.DateTime.TryParseExact(input,
                                               "O",
                                               CultureInfo2.InvariantCultureWithIso8601,
                                               DateTimeStyles.RoundtripKind,
@@ -678,6 +621,12 @@ public readonly struct AnyDateTime :
                      dateTime.Kind == DateTimeKind.Unspecified)
             {
                 parsed = new AnyDateTime(dateTime);
+                return true;
+            }
+
+            else if (dateTimeOffset.Offset == System.TimeSpan.Zero)
+            {
+                parsed = new UtcDateTime(dateTimeOffset);
                 return true;
             }
 

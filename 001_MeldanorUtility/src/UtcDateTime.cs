@@ -112,8 +112,7 @@ public readonly struct UtcDateTime : IFormattable, IConvertible, ISerializable, 
     public DateTimeOffset SpecifyOffset(TimeSpan newUtcOffset)
     {
         // Rely on DateTimeOffset implementation to assure Offset is in bounds
-        var fillOffset = new DateTimeOffset(this.DateTime);
-        return fillOffset.ToOffset(newUtcOffset);
+        return new DateTimeOffset(DateTime.SpecifyKind(this.DateTime, DateTimeKind.Unspecified), newUtcOffset);
     }
 
     #endregion DateTimeOffset
