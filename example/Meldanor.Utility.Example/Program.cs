@@ -5,6 +5,7 @@ using Meldanor.Utility;
 CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
 
 // A: dates and times
+Console.WriteLine("A: new Date(2024, 1, 17).GetStartOfWeek(DayOfWeek.Monday) = " + new Date(2024, 1, 17).GetStartOfWeek(DayOfWeek.Monday).FmtInv("yyyy-MM-dd"));
 
 // B: numbers, money, parsing
 Console.WriteLine("B: USD 1.10 + USD 2.205 = " + (Money.USD(1.10m) + Money.USD(2.205m)));
