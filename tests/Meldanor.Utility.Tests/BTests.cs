@@ -361,6 +361,7 @@ namespace Meldanor.Utility.Tests
 
             Assert.Throws<InvalidOperationException>(() => new NullIdentity().Is(new NullIdentity()));
             Assert.Throws<ArgumentNullException>(() => ((ITryConvertTo<int>)null!).TryConvert(out int _));
+            Assert.Equal("converter", Assert.Throws<ArgumentNullException>(() => ((ITryConverter<string, int>)null!).TryConvert("x", out int _)).ParamName);
         }
 
         [Fact]
