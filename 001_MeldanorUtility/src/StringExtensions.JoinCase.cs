@@ -9,13 +9,13 @@ namespace Meldanor.Utility
 	public static partial class StringExtensions
 	{
 		public static string StringJoinPascalCase(IEnumerable<string> words)
-			=> JoinCase(null, TwoLetterCasing.Capitalize, false, words, false);
+			=> StringJoinPascalCase(PascalCaseExceptions.DotNet, TwoLetterCasing.UseExceptions, false, words);
 
 		public static string StringJoinPascalCase(IPascalCaseExceptions exceptions, TwoLetterCasing twoLetterWords, bool preserveAllCaps, IEnumerable<string> words)
 			=> JoinCase(exceptions, twoLetterWords, preserveAllCaps, words, false);
 
 		public static string StringJoinCamelCase(IEnumerable<string> words)
-			=> JoinCase(null, TwoLetterCasing.Capitalize, false, words, true);
+			=> StringJoinCamelCase(PascalCaseExceptions.DotNet, TwoLetterCasing.UseExceptions, false, words);
 
 		public static string StringJoinCamelCase(IPascalCaseExceptions exceptions, TwoLetterCasing twoLetterWords, bool preserveAllCaps, IEnumerable<string> words)
 			=> JoinCase(exceptions, twoLetterWords, preserveAllCaps, words, true);

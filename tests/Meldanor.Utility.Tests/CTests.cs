@@ -53,6 +53,7 @@ namespace Meldanor.Utility.Tests
             Assert.Equal("helloWorld", new[] { "hello", "world" }.JoinCamelCase());
             Assert.Equal("FileIO", new[] { "file", "io" }.JoinPascalCase(PascalCaseExceptions.DotNet, TwoLetterCasing.UseExceptions, false));
             Assert.Equal("UserId", new[] { "user", "id" }.JoinPascalCase(PascalCaseExceptions.DotNet, TwoLetterCasing.UseExceptions, false));
+            Assert.Equal("FileIO", new[] { "file", "io" }.JoinPascalCase());
             Assert.Throws<ArgumentNullException>(() => ((string[])null!).JoinSnakeCase());
         }
 
@@ -115,6 +116,7 @@ namespace Meldanor.Utility.Tests
             Assert.Equal("a  =1\nccc=2", "a¦=1\nccc¦=2".AlignLines(lineSeparator: LineSeparator.AlwaysLF));
             Assert.Equal("a  ¦=1\nccc¦=2", "a¦=1\nccc¦=2".AlignLines(keepAlignChar: true, lineSeparator: LineSeparator.AlwaysLF));
             Assert.Throws<ArgumentNullException>(() => ((StringBuilder)null!).AlignLines());
+            Assert.Null(((string)null!).AlignLines());
         }
 
         [Fact]
