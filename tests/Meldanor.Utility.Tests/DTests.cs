@@ -74,6 +74,7 @@ namespace Meldanor.Utility.Tests
             var ex = Assert.Throws<InvalidOperationException>(() => default(GenericCollection<List<int>, int, List<int>.Enumerator>).Source);
             Assert.StartsWith("This Meldanor.Utility.GenericCollection`3[", ex.Message);
             Assert.EndsWith(" struct is default.", ex.Message);
+            Assert.Throws<ArgumentNullException>("source", () => new GenericCollection<List<int>, int, List<int>.Enumerator>(null!, l => l.GetEnumerator()));
         }
 
         [Fact]
@@ -141,6 +142,7 @@ namespace Meldanor.Utility.Tests
             Assert.Equal(3, a.Set(1, 2).Next(3).Index);
             Assert.Equal(new[] { 1, 2, 3, 0, 0 }, a);
 
+            Assert.Throws<ArgumentNullException>("left", () => ((int[])null!).Concat2(new[] { 3 }));
             Assert.Throws<ArgumentOutOfRangeException>("length", () => new[] { 1, 2, 3 }.Substring(2, 5));
             Assert.Throws<EnumArgumentException<StringComparison>>(() => "Hello".ToCharArray().StartsWith("he", (StringComparison)99));
         }
@@ -220,6 +222,7 @@ namespace Meldanor.Utility.Tests
 
             var ex = Assert.Throws<ArgumentException>("key", () => kc.AddWithKey("x", "apple"));
             Assert.StartsWith("The specified key does not equal the key derived from the value.", ex.Message);
+            Assert.Throws<ArgumentNullException>("keySelector", () => new KeyedCollection2<string, string>(null!));
         }
 
         [Fact]
@@ -269,6 +272,7 @@ namespace Meldanor.Utility.Tests
             Assert.False(ro.ContainsKey("z"));
             var ex = Assert.Throws<KeyNotFoundException>(() => ro["z"]);
             Assert.Equal("The key \"z\" does not exist in this collection.", ex.Message);
+            Assert.Throws<ArgumentNullException>("collection", () => new DelegatedReadOnlyNameObjectValueCollectionWrapper<NameValueCollection, string?>(null!, (c, k) => c[k]));
 
             var target = new NameValueCollection();
             var rw = new DelegatedNameObjectValueCollectionWrapper<NameValueCollection, string?>(target, (c, k) => c[k],
