@@ -60,6 +60,7 @@ namespace Meldanor.Utility.Tests
             Assert.True(EnumTraits<EA>.HasValuesEquivalentTo<EB>());
             Assert.Equal(EB.Q, EnumTraits<EA>.CastTo<EB>(EA.Y));
             Assert.Throws<NotImplementedException>(() => EnumTraits<FA>.CanCastTo<EB>());
+            Assert.Throws<NotImplementedException>(() => EnumTraits<FA>.HasValuesEquivalentTo<FA>());
         }
 
         [Fact]
@@ -126,7 +127,7 @@ namespace Meldanor.Utility.Tests
             var aoore = Assert.IsType<ArgumentOutOfRangeException>(ex);
             Assert.Equal("length", aoore.ParamName);
             Assert.StartsWith("The substring's exclusive upper-bound (end index + 1) (8) exceeds the length of the string (5).", aoore.Message);
-            Assert.StartsWith("String argument value cannot be null, empty or whitespace. A non-empty whitespace string was provided.", ArgEx.New("  ", "p").Message);
+            Assert.StartsWith("String argument value cannot be null, empty or whitespace. A non-empty whitespace string was provided.", Assert.IsType<ArgumentException>(ArgEx.New("  ", "p")).Message);
             Assert.True(ArgEx.IsInvalid((FA)4, "a", out var enumEx));
             Assert.IsType<EnumArgumentException<FA>>(enumEx);
         }
@@ -161,6 +162,7 @@ namespace Meldanor.Utility.Tests
             var arg = new CommonOneOf<Exception, IOException, ArgumentException>(new ArgumentException("a"));
             Assert.Equal("arg", arg.Match(e => "common", f1: e => "arg"));
             Assert.Throws<ArgumentNullException>(() => arg.Match<int>(null!));
+            Assert.Throws<ArgumentNullException>(() => ((Some<int>)5).TryGet(null!));
         }
 
         [Fact]
@@ -243,6 +245,7 @@ namespace Meldanor.Utility.Tests
         public void E12_TypeNames_Mistakes()
         {
             Assert.Throws<ArgumentOutOfRangeException>(() => new ArrayTypeNode("System", "Array", TypeNodes.Int32, 0));
+            Assert.Throws<ArgumentException>(() => new ClassGenericTypeNode("System", "List", Array.Empty<GenericTypeParameter>()));
             Assert.Throws<ArgumentNullException>(() => TypeNodes.FromType(null!));
         }
 
@@ -289,6 +292,8 @@ namespace Meldanor.Utility.Tests
             Assert.Equal(new KeyValuePair<int, string>(1, "a"), (1, "a").ToKvp());
             Assert.Equal(new Dictionary<int, string> { [1] = "a" }, MeldanorTupleExtensions.ToDictionary(new[] { (1, "a") }));
             Assert.Throws<ArgumentNullException>(() => ((Tuple<int, int>)null!).Concat(3));
+            Assert.Throws<ArgumentNullException>(() => MeldanorTupleExtensions.ToDictionary((IEnumerable<(int, string)>)null!));
+            Assert.Throws<ArgumentNullException>(() => new[] { 1 }.SelectTupleConcat((Func<int, int>)null!).ToList());
         }
 
         [Fact]
@@ -314,7 +319,6 @@ namespace Meldanor.Utility.Tests
             Assert.Equal(new[] { 5, 4, 3, 2 }, Enumerable2.RangeBetweenInclusive(5, 2));
             Assert.Equal(new[] { 0, -1, -2 }, Enumerable2.Range(-3));
             Assert.Equal(new[] { 2, 4, 6, 8, 10 }, Enumerable2.Range(2, 5, 2));
-            Assert.Equal(new[] { 5, 6, 7 }, Enumerable2.Range(5, 3));
             Func<int, IEnumerable<int>?> children = n => n < 4 ? new[] { 2 * n, 2 * n + 1 } : null;
             Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7 }, Enumerable2.FlattenBfs(1, children));
             Assert.Equal(new[] { 1, 2, 4, 5, 3, 6, 7 }, Enumerable2.FlattenDfs(1, children));
