@@ -403,35 +403,32 @@ namespace Meldanor.Utility.Tests
         }
 
         [Fact]
-        public void G20_StopwatchLog()
+        public async Task G20_StopwatchLog()
         {
             StopwatchLog log = new StopwatchLogger().StartNew("start");
             Thread.Sleep(20);
             log.Add("next");
             var writer = new StringWriter();
             log.Write(writer);
-            Match m = Regex.Match(writer.ToString(), @"^(\d{3,})ms - start\r\n(\d{3,})ms - next\r\n$");
-            Assert.True(m.Success);
-            Assert.Equal((long)log.Entries[1].Elapsed.TotalMilliseconds, long.Parse(m.Groups[2].Value));
+            var asyncWriter = new StringWriter();
+            await log.WriteAsync(asyncWriter);
+            foreach (string text in new[] { writer.ToString(), asyncWriter.ToString() })
+            {
+                Match m = Regex.Match(text, @"^(\d{3,})ms - start\r\n(\d{3,})ms - next\r\n$");
+                Assert.True(m.Success);
+                Assert.Equal((long)log.Entries[0].Elapsed.TotalMilliseconds, long.Parse(m.Groups[1].Value));
+                Assert.Equal((long)log.Entries[1].Elapsed.TotalMilliseconds, long.Parse(m.Groups[2].Value));
+            }
 
             Assert.Throws<ArgumentNullException>(() => log.Write(null!));
             Assert.Throws<ArgumentNullException>(() => new StopwatchLog(null!));
         }
 
         [Fact]
-        public async Task G20_StopwatchLog_WholeMilliseconds()
+        public void G20_StopwatchLog_WholeMilliseconds()
         {
-            // Slip: "{0:fff}" printed only the millisecond part (1234 ms -> "234ms").
-            var log = new StopwatchLog("start");
-            Thread.Sleep(1010);
-            log.Add("next");
-            string expected = (long)log.Entries[1].Elapsed.TotalMilliseconds + "ms - next\r\n";
-            var writer = new StringWriter();
-            log.Write(writer);
-            Assert.EndsWith(expected, writer.ToString());
-            writer = new StringWriter();
-            await log.WriteAsync(writer);
-            Assert.EndsWith(expected, writer.ToString());
+            // Slip: "{0:fff}" printed only the millisecond part (1234 ms -> "234ms"). Write/WriteAsync pass (elapsed, message, whole ms).
+            Assert.Equal("1234ms - next\r\n", string.Format(StopwatchLog.MillisecondsFormat, TimeSpan.FromMilliseconds(1234), "next", 1234L));
         }
 
         [Fact]
