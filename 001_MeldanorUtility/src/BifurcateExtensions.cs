@@ -20,8 +20,6 @@ namespace Meldanor.Utility
 		public static (String First, String? Second) Bifurcate( this String value, Char separator, BifurcateMode mode, TrimMode trim )
 		{
 			if( value == null ) throw new ArgumentNullException( nameof( value ) );
-			if( mode != BifurcateMode.DropSeparator ) throw EnumArgumentException.New( mode, nameof( mode ) );
-			if( trim != TrimMode.None ) throw EnumArgumentException.New( trim, nameof( trim ) );
 
 			Int32 idx = value.IndexOf( separator );
 			if( idx < 0 ) return ( value, null );

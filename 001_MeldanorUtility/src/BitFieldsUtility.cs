@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Numerics;
-using System.Globalization;
 
 namespace Meldanor.Utility
 {
@@ -16,7 +15,7 @@ namespace Meldanor.Utility
         public static ulong ToBit<TEnum>(TEnum value)
             where TEnum : struct, Enum
         {
-            var position = Convert.ToDecimal(value, CultureInfo.InvariantCulture);
+            long position = EnumTraits<TEnum>.ToInt64(value);
             if (position < 0 || position > 63)
                 throw new ArgumentOutOfRangeException(nameof(value), value, "The enum value must be between 0 and 63.");
 
@@ -30,12 +29,8 @@ namespace Meldanor.Utility
             for (var position = 0; bits != 0; position++, bits >>= 1)
             {
                 if ((bits & 1) != 0)
-                    yield return FromInt64<TEnum>(position);
+                    yield return EnumTraits<TEnum>.FromInt64(position);
             }
         }
-
-        private static TEnum FromInt64<TEnum>(long position)
-            where TEnum : struct, Enum
-            => (TEnum)Enum.ToObject(typeof(TEnum), position);
     }
 }

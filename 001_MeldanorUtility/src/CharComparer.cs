@@ -34,18 +34,8 @@ namespace Meldanor.Utility
     /// <summary>Character helpers.</summary>
     public static class Chars
     {
-        private static readonly string[] ascii = CreateAscii();
-
-        /// <summary>The one-character string of <paramref name="c"/>.</summary>
+        /// <summary>The one-character string of <paramref name="c"/> (the runtime caches the ASCII ones).</summary>
         public static string ToString2(char c)
-            => c < ascii.Length ? ascii[c] : c.ToString();
-
-        private static string[] CreateAscii()
-        {
-            var strings = new string[128];
-            for (var i = 0; i < strings.Length; i++)
-                strings[i] = ((char)i).ToString();
-            return strings;
-        }
+            => c.ToString();
     }
 }

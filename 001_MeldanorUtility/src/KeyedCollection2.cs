@@ -80,7 +80,11 @@ namespace Meldanor.Utility
 
 			var dict = Dictionary;
 			if (dict != null)
-				if (dict.TryGetValue(key, out var old)) SetItem(Items.IndexOf(old), value); else Add(value); // Avoid adding and throwing on duplicate, instead just set
+			{
+				// Avoid adding and throwing on duplicate, instead just set (through the items, so the list keeps the new value too)
+				if (dict.TryGetValue(key, out var old)) SetItem(Items.IndexOf(old), value);
+				else Add(value);
+			}
 			else // use array lookup, e.g. Items.IndexOf
 			{
 				var index = GetItemIndex(key);
