@@ -47,7 +47,7 @@ namespace Meldanor.Utility
         /// <summary>Regex <c>\s</c>.</summary>
         public static bool IsWhitespaceChar(char c) => char.IsWhiteSpace(c);
 
-        /// <summary>Regex <c>\w</c>: letters, digits, marks and connector punctuation.</summary>
+        /// <summary>Regex <c>\w</c>: letters, non-spacing marks, decimal digits and connector punctuation.</summary>
         public static bool IsWordChar(char c)
         {
             switch (char.GetUnicodeCategory(c))
@@ -58,8 +58,6 @@ namespace Meldanor.Utility
                 case System.Globalization.UnicodeCategory.ModifierLetter:
                 case System.Globalization.UnicodeCategory.OtherLetter:
                 case System.Globalization.UnicodeCategory.NonSpacingMark:
-                case System.Globalization.UnicodeCategory.SpacingCombiningMark:
-                case System.Globalization.UnicodeCategory.EnclosingMark:
                 case System.Globalization.UnicodeCategory.DecimalDigitNumber:
                 case System.Globalization.UnicodeCategory.ConnectorPunctuation:
                     return true;

@@ -276,17 +276,18 @@ namespace Meldanor.Utility
 
 		bool ICollection<KeyValuePair<TKey, TItem>>.Remove(KeyValuePair<TKey, TItem> item)
 		{
+			// Only when the key's item equals the pair's value; removed through the collection, so Items and the dictionary stay in step
 			var dict = this.Dictionary;
 			if (dict != null)
 			{
-				return ((ICollection<KeyValuePair<TKey, TItem>>)dict).Remove(item);
+				return dict.TryGetValue(item.Key, out var value) && EqualityComparer<TItem>.Default.Equals(value, item.Value) && base.Remove(item.Key);
 			}
 			else
 			{
 				var index = GetItemIndex(item.Key);
-				if (index >= 0)
+				if (index >= 0 && EqualityComparer<TItem>.Default.Equals(Items[index], item.Value))
 				{
-					this.Items.RemoveAt(index); // Intentionally not Remove(item.Value) to avoid comparer re-lookup
+					this.RemoveAt(index); // Intentionally not Remove(item.Value) to avoid comparer re-lookup
 					return true;
 				}
 

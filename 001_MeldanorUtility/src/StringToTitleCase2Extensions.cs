@@ -26,9 +26,6 @@ namespace Meldanor.Utility
             int i = 0;
             foreach (var c in value)
             {
-                if (i == posOfLastComma)
-                    isFirstWordAfterLastComma = true;
-
                 if (willTitleCase)
                 {
                     if (char.IsWhiteSpace (c))
@@ -77,6 +74,9 @@ namespace Meldanor.Utility
                 }
                 else
                     word.Append (c);
+
+                if (i == posOfLastComma)
+                    isFirstWordAfterLastComma = true;
                 i++;
             }
 

@@ -21,7 +21,7 @@ namespace Meldanor.Utility.Tests
         {
             Assert.Equal("The Lord of the Rings", "the lord of the rings".ToTitleCase2());
             Assert.Equal("McDonald's Farm and O'Connor", "mcdonald's farm and o'connor".ToTitleCase2());
-            Assert.Equal("Lord of the Rings, The", "lord of the rings, the".ToTitleCase2(ENUSTitleCaseExceptions.ApaOnlySortable, CultureInfo.InvariantCulture));
+            Assert.Equal("Tales of, The", "tales of, the".ToTitleCase2(ENUSTitleCaseExceptions.ApaOnlySortable, CultureInfo.InvariantCulture));
             Assert.Equal("Lord of the Rings, the", "lord of the rings, the".ToTitleCase2(ENUSTitleCaseExceptions.ApaOnly, CultureInfo.InvariantCulture));
             Assert.Throws<ArgumentNullException>(() => ((string)null!).ToTitleCase2());
             Assert.Throws<ArgumentNullException>(() => "a".ToTitleCase2(null, null!));
@@ -191,6 +191,7 @@ namespace Meldanor.Utility.Tests
             Assert.False("concatenate".ContainsWordOrd("cat"));
             Assert.Equal(8, "cat dog cat".IndexOfWord("cat", Delimiters.Default, StringComparison.Ordinal, 4));
             Assert.Throws<ArgumentException>(() => "cat".ContainsWordOrd(""));
+            Assert.Equal(2, "a\u0903cat\u20DD".IndexOfWord("cat", Delimiters.NonWord | Delimiters.Unicode, StringComparison.Ordinal, 0));
         }
 
         [Fact]
@@ -272,6 +273,16 @@ namespace Meldanor.Utility.Tests
             w2.Indent = 1;
             w2.WriteIndentedLines("x\n\ny", EmptyLines.SkipNullEmpty);
             Assert.Equal("\tx\n\ty\n", sw2.ToString());
+
+            var sw3 = LfWriter();
+            var w3 = new IndentedTextWriter<StringWriter>(sw3, true, "\t", 1);
+            w3.Write("a");
+            w3.WriteLineWithoutIndent("b");
+            w3.WriteLine("c");
+            w3.Write("d");
+            w3.WriteLineWithoutIndentAsync().Wait();
+            w3.WriteLine("e");
+            Assert.Equal("\tab\n\tc\n\td\n\te\n", sw3.ToString());
 
             Assert.Throws<ArgumentNullException>(() => new IndentedTextWriter<StringWriter>(sw, true, null!));
             Assert.Throws<ArgumentOutOfRangeException>(() => w2.Indent = uint.MaxValue);

@@ -247,6 +247,19 @@ namespace Meldanor.Utility.Tests
             Assert.False(pairs.Contains(new("a", "azure")));
         }
 
+        [Theory]
+        [InlineData(0)]
+        [InlineData(10)]
+        public void D14_PairRemove(int dictionaryCreationThreshold)
+        {
+            var kc = new KeyedCollection2<string, string>(s => s[..1], StringComparer.Ordinal, dictionaryCreationThreshold) { "ant", "bee", "cat" };
+            ICollection<KeyValuePair<string, string>> pairs = kc;
+            Assert.False(pairs.Remove(new("c", "cow")));
+            Assert.True(pairs.Remove(new("b", "bee")));
+            Assert.Equal(new[] { "ant", "cat" }, kc);
+            Assert.False(kc.ContainsKey("b"));
+        }
+
         [Fact]
         public void D15_ReadOnlyViews()
         {

@@ -728,21 +728,25 @@ namespace Meldanor.Utility.IO
         public virtual void WriteLineWithoutIndent()
         {
             Subject.WriteLine();
+            OnAfterWriteLine();
         }
 
         public virtual void WriteLineWithoutIndent(string value)
         {
             Subject.WriteLine(value);
+            OnAfterWriteLine();
         }
 
-        public virtual Task WriteLineWithoutIndentAsync()
+        public virtual async Task WriteLineWithoutIndentAsync()
         {
-            return Subject.WriteLineAsync();
+            await Subject.WriteLineAsync().ConfigureAwait(false);
+            OnAfterWriteLine();
         }
 
-        public virtual Task WriteLineWithoutIndentAsync(string value)
+        public virtual async Task WriteLineWithoutIndentAsync(string value)
         {
-            return Subject.WriteLineAsync(value);
+            await Subject.WriteLineAsync(value).ConfigureAwait(false);
+            OnAfterWriteLine();
         }
 
         public virtual void WriteIndentedLines(string text, EmptyLines emptyLineHandling = EmptyLines.WriteIndentedWhiteSpaceLine)
