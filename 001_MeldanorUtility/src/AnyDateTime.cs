@@ -417,7 +417,12 @@ public readonly struct AnyDateTime :
         System.DateTimeOffset dtoDefault)
     {
         // Only text without an offset specifier parses to Unspecified kind, whatever the host zone.
-        System.DateTime.TryParse(input, formatProvider, DateTimeStyles.AllowWhiteSpaces | DateTimeStyles.RoundtripKind, out var dt);
+        System.DateTime.TryParse(s: input,
+                                 provider: formatProvider,
+                                 styles: DateTimeStyles.AllowWhiteSpaces
+                                       | DateTimeStyles.RoundtripKind,
+                                 out var dt
+        );
         if (dt.Kind == DateTimeKind.Unspecified)
             return new AnyDateTime(dtoDefault.DateTime);
 
@@ -618,7 +623,7 @@ public readonly struct AnyDateTime :
                                               CultureInfo2.InvariantCultureWithIso8601,
                                               DateTimeStyles.RoundtripKind,
                                               out var dateTime) &&
-                     dateTime.Kind == DateTimeKind.Unspecified)
+                dateTime.Kind == DateTimeKind.Unspecified)
             {
                 parsed = new AnyDateTime(dateTime);
                 return true;

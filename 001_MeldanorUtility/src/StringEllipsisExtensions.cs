@@ -9,7 +9,6 @@ namespace Meldanor.Utility
 		{
 			if( value    == null ) throw new ArgumentNullException( nameof( value ) );
 			if( ellipsis == null ) throw new ArgumentNullException( nameof( ellipsis ) );
-			if( maxLength < ellipsis.Length ) throw new ArgumentOutOfRangeException( nameof( maxLength ), maxLength, "Value must not be less than the length of the ellipsis." );
 
 			if( value.Length <= maxLength ) return value;
 

@@ -309,7 +309,10 @@ namespace Meldanor.Utility
 							addCurrentRun();
 							continue;
 						}
-						else if (char.IsWhiteSpace(c)) continue;
+						else if (char.IsWhiteSpace(c))
+						{
+							continue;
+						}
 						else if (c == '\\' && quotes == EscapeQuotes.Backslash)
 						{
 							returnToState = TermSplit2State.Else;

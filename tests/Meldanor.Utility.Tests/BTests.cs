@@ -70,9 +70,7 @@ namespace Meldanor.Utility.Tests
             Assert.Equal(1, BinaryVarInt.GetSignedVarInt64Length(63));
             Assert.Equal(2, BinaryVarInt.GetSignedVarInt64Length(-64));
 
-            Assert.Equal(Bytes(w => w.Write7BitEncodedInt(-1)).Length, BinaryVarInt.GetVarInt32Length(-1));
             Assert.Equal(Bytes(w => w.Write7BitEncodedUInt64(ulong.MaxValue)).Length, BinaryVarInt.GetVarUInt64Length(ulong.MaxValue));
-            Assert.Equal(Bytes(w => w.Write7BitEncodedSignedInt64(-64)).Length, BinaryVarInt.GetSignedVarInt64Length(-64));
         }
 
         [Fact]

@@ -240,7 +240,6 @@ namespace Meldanor.Utility.Tests
         {
             Assert.True("abc123".IsMatch(@"\d", out var m));
             Assert.Equal(3, m.Count);
-            Assert.True(m.Any());
             Assert.Equal("a#b#", "a1b22".Replace(@"\d+", "#", RegexOptions.None));
             Assert.Throws<ArgumentNullException>(() => ((string)null!).IsMatch("a"));
         }

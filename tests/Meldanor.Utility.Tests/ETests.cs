@@ -281,6 +281,8 @@ namespace Meldanor.Utility.Tests
         public void E15_HashCode()
         {
             Assert.Equal(MHashCode.Combine(1, 2), MHashCode.Combine(1, 2));
+            Assert.NotEqual(MHashCode.Combine(1, 2), MHashCode.Combine(2, 1));
+            Assert.NotEqual(MHashCode.Combine(1, 2), MHashCode.Combine(1, 3));
             Assert.Equal(MHashCode.Combine(0), MHashCode.Combine<string?>(null));
         }
 

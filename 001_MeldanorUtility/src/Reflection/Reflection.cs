@@ -1030,7 +1030,7 @@ namespace Meldanor.Utility.Reflection
         ///   Thrown if <paramref name="methodInfo"/> is for an instance member, not a static member.
         /// </exception>
         /// <exception cref="ArgumentException">
-        ///   Thrown if the return-type of the specified MethodInfo is not the exactly the same as the Return type of the Invoke() method of the delegate type specified by <paramref name="delegateType"/>.
+        ///   Thrown if the return-type of the specified MethodInfo is not assignable to the Return type of the Invoke() method of the delegate type specified by <paramref name="delegateType"/>.
         /// </exception>
         private static Delegate CreateDynamicStaticMethod(MethodInfo methodInfo, Type delegateType, Type[] methodParameterTypes)
         {
