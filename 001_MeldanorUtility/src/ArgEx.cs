@@ -98,7 +98,13 @@ namespace Meldanor.Utility
                 return true;
             }
 
-            var last = index + length; // exclusive
+            if (length < 0)
+            {
+                ex = new ArgumentOutOfRangeException (lengthParamName, length, "Value cannot be less-than zero.");
+                return true;
+            }
+
+            var last = (long)index + length; // exclusive
             if (last > value.Length)
             {
                 ex = new ArgumentOutOfRangeException (lengthParamName, length,
@@ -135,7 +141,13 @@ namespace Meldanor.Utility
                 return true;
             }
 
-            var last = index + count; // exclusive
+            if (count < 0)
+            {
+                ex = new ArgumentOutOfRangeException (lengthParamName, count, "Value cannot be less-than zero.");
+                return true;
+            }
+
+            var last = (long)index + count; // exclusive
             if (last > n)
             {
                 ex = new ArgumentOutOfRangeException (lengthParamName, count,
