@@ -101,7 +101,6 @@ public static class Boolean2
         Func<TResult> ifTrue,
         Func<TResult> ifFalse)
     {
-        if (ifNull is null) throw new ArgumentNullException(nameof(ifNull));
         if (ifTrue is null) throw new ArgumentNullException(nameof(ifTrue));
         if (ifFalse is null) throw new ArgumentNullException(nameof(ifFalse));
 
