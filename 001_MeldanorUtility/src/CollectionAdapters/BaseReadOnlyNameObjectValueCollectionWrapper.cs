@@ -50,13 +50,11 @@ namespace Meldanor.Utility.CollectionAdapters {
 		}
 
 		public virtual IEnumerator<KeyValuePair<string, TValue>> GetEnumerator() {
-			// Null names, which NameObjectCollectionBase accepts, are skipped here, yet Keys and
-			// Count still include them.
+			// Null names, which NameObjectCollectionBase accepts, are yielded here too, matching
+			// Keys and Count.
 			foreach (string? key in this.Collection.Keys) {
-				if (key is not null) {
-					TValue value = this.GetValue(key);
-					yield return new KeyValuePair<string, TValue>(key, value);
-				}
+				TValue value = this.GetValue(key!);
+				yield return new KeyValuePair<string, TValue>(key!, value);
 			}
 		}
 
@@ -67,9 +65,8 @@ namespace Meldanor.Utility.CollectionAdapters {
 		}
 
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() {
-			// The non-generic enumerator yields the collection's own items, for
-			// NameObjectCollectionBase its keys, not key-value pairs.
-			return ((System.Collections.IEnumerable)this.Collection).GetEnumerator();
+			// The non-generic enumerator yields the same key-value pairs as the generic one.
+			return this.GetEnumerator();
 		}
 
 
