@@ -160,12 +160,17 @@ namespace Meldanor.Utility
 
       public IEnumerator<T> GetEnumerator()
       {
-        yield return this.iter.Current;
-
-        while (this.iter.MoveNext())
+        try
+        {
           yield return this.iter.Current;
 
-        this.iter.Dispose();
+          while (this.iter.MoveNext())
+            yield return this.iter.Current;
+        }
+        finally
+        {
+          this.iter.Dispose();
+        }
       }
 
       IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
