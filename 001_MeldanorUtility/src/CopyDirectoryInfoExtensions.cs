@@ -67,6 +67,7 @@ namespace Meldanor.Utility {
 			CopyFiles(currentParent: directoryInfo, destination: childCopyDir, overwriteMode, results, progress, cancellationToken );
 
 			foreach( DirectoryInfo subDir in directoryInfo.GetDirectories() ) {
+				if( cancellationToken.IsCancellationRequested ) break;
 				CopyImpl( subDir, childCopyDir, overwriteMode, results, progress, cancellationToken );
 			}
 		}
