@@ -146,7 +146,7 @@ namespace Meldanor.Utility.Csv{
 				case State.InQuotedFieldAfterQuote:
 				case State.InUnquotedField:
 				case State.AfterQuotedField:
-					addRemainHunk = txt.Length > 0 || xField != 0;
+					addRemainHunk = txt.Length > 0 || xField != 0 || state == State.InQuotedFieldAfterQuote || state == State.AfterQuotedField;
 					if( addRemainHunk ) {
 						valueCallback( xLine, xField, yLine, xCol, txt.ToString() );
 						txt.Length = 0;
