@@ -76,6 +76,12 @@ namespace Meldanor.Utility.Data
 			var value = func(item);
 			return !value.HasValue;
 		}
+		protected override bool TryGetValue(T item, [MaybeNullWhen(false)] out TValue value)
+		{
+			var nullableValue = func(item);
+			value = nullableValue.GetValueOrDefault();
+			return nullableValue.HasValue;
+		}
 		public override object? GetValueAsObject(T item) => func(item);
 	}
 	public class ComplexScalarFuncObjectColumn<T, TValue> : FuncObjectColumn<T, TValue>
