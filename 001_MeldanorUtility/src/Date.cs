@@ -34,9 +34,9 @@ namespace Meldanor.Utility
 		public static Date Day1 { get; } = new Date(new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Unspecified));
 
 		/// <summary>
-		/// The boundary used around Excel serial 59, held as March 1st 1900.
+		/// The boundary used around Excel serial 59, held as February 28th 1900.
 		/// </summary>
-		public static Date Day59 { get; } = new Date(new DateTime(1900, 3, 1));
+		public static Date Day59 { get; } = new Date(new DateTime(1900, 2, 28));
 
 		/// <summary>
 		/// March 1st 1900 (Excel serial == 61).
@@ -616,7 +616,7 @@ namespace Meldanor.Utility
 		{
 			if (this == date) return 0; // Early-return
 
-			// Day59 holds 1900-03-01, so that date counts as on the earlier side.
+			// Day59 holds 1900-02-28, so that date counts as on the earlier side.
 			if (this <= Day59)
 			{
 				if (date <= Day59)
