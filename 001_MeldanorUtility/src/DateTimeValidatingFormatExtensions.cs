@@ -35,7 +35,7 @@ public static class DateTimeValidatingFormatExtensions
 
     public static string ValidatedFmt(this DateTimeOffset dateTimeOffset, string format, IFormatProvider provider)
     {
-        if (!DateTimeFormattingValidator.IsNonEmptyFormatStringSafe(DateTimeKind.Utc, format, out string mayFixInputOut))
+        if (!DateTimeFormattingValidator.IsNonEmptyFormatStringSafeForDateTimeOffset(format, out string mayFixInputOut))
             throw new ArgumentException(mayFixInputOut, nameof(format));
         return dateTimeOffset.ToString(format, provider);
     }
