@@ -151,7 +151,7 @@ namespace Meldanor.Utility {
 			String normalizedFilePath = dir.Normalize().GetFullNameWithTrailingSeparator();
 			String normalizedDirectoryFullNameWithSlash = directory.Normalize().GetFullNameWithTrailingSeparator();
 
-			return normalizedFilePath.StartsWith( normalizedDirectoryFullNameWithSlash, StringComparison.OrdinalIgnoreCase );
+			return normalizedFilePath.Length > normalizedDirectoryFullNameWithSlash.Length && normalizedFilePath.StartsWith( normalizedDirectoryFullNameWithSlash, StringComparison.OrdinalIgnoreCase );
 		}
 
 	}
