@@ -222,7 +222,7 @@ namespace Meldanor.Utility {
 		// This is primarily for flags enums, but does an equally good job on regular enums.
 		public static bool TryConvertToEnum(long integerValue, out TEnum enumValue) {
 			TEnum temp = EnumTraits<TEnum>.FromInt64(integerValue);
-			if (EnumTraits<TEnum>.IsDefined(temp)) {
+			if (EnumTraits<TEnum>.IsValid(temp)) {
 				enumValue = temp;
 				return true;
 			}
