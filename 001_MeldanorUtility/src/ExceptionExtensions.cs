@@ -50,8 +50,9 @@ namespace Meldanor.Utility
                 return;
             }
 
-            IIndentedTextWriter indentedWriter = writer as IIndentedTextWriter ?? IndentedTextWriter.New(writer, true);
-            using (indentedWriter)
+            IIndentedTextWriter? callerWriter = writer as IIndentedTextWriter;
+            IIndentedTextWriter indentedWriter = callerWriter ?? IndentedTextWriter.New(writer, true);
+            using (callerWriter == null ? indentedWriter : null)
             {
                 WriteTo(exception, indentedWriter, 0);
             }
