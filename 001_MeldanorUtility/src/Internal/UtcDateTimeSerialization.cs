@@ -54,7 +54,7 @@ public static class UtcDateTimeSerialization{
 		if( serializationInfo.MemberCount == 3 && TryDeserializeV2( serializationInfo, out roundtrip, out unixTimeMS, out long? asBinary ) ){
 			DateTime value = DateTime.FromBinary( asBinary!.Value );
 
-			if( value.Kind != DateTimeKind.Utc ) throw new SerializationException( $"Failed to deserialize {nameof(UtcDateTime)} V2 value: Binary {typeof(DateTime).Name} value is not default nor a UTC value." );
+			if( value != default && value.Kind != DateTimeKind.Utc ) throw new SerializationException( $"Failed to deserialize {nameof(UtcDateTime)} V2 value: Binary {typeof(DateTime).Name} value is not default nor a UTC value." );
 
 			return value;
 		}
