@@ -119,21 +119,21 @@ public readonly struct SentinelIndexedItem<T> : IConvertTo<T>,
         item = Item;
     }
     T IConvertTo<T>.Convert()
-        => Item;
+        => HasItem ? Item : throw new InvalidOperationException($"This {this.GetType().Name} value does not contain an item.");
 
     IndexedItem<T> IConvertTo<IndexedItem<T>>.Convert()
         => HasItem ? new IndexedItem<T>(Item, Index) : throw new InvalidOperationException($"This {this.GetType().Name} value does not contain an item.");
 
     public bool Equals(SentinelIndexedItem<T> other)
     {
-        return Index == other.Index && IsLast == other.IsLast && EqualityComparer<T>.Default.Equals(Item, other.Item);
+        return HasItem == other.HasItem && Index == other.Index && IsLast == other.IsLast && EqualityComparer<T>.Default.Equals(Item, other.Item);
     }
 
     public override bool Equals(object? obj)
         => obj is SentinelIndexedItem<T> si && this.Equals(si);
 
     public override int GetHashCode()
-        => HashCode.Combine(Item, Index, IsLast);
+        => HashCode.Combine(HasItem, Item, Index, IsLast);
 
     public override string? ToString() => Item?.ToString();
 
