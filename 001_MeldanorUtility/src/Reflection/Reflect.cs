@@ -224,7 +224,7 @@ namespace Meldanor.Utility.Reflection
             {
                 throw new ArgumentNullException(nameof(methodInfo));
             }
-            if (@this == null)
+            if (@this == null && !methodInfo.IsStatic)
             {
                 throw new ArgumentNullException(nameof(@this));
             }
