@@ -190,7 +190,7 @@ namespace Meldanor.Utility
         }
 
         public override int GetHashCode()
-            => this.Array.GetHashCode();
+            => this.Array?.GetHashCode() ?? 0;
 
         public static bool operator ==(RentedNullableReferenceArray<T> left, RentedNullableReferenceArray<T> right)
             => left.Equals(right);
@@ -380,7 +380,7 @@ namespace Meldanor.Utility
         }
 
         public override int GetHashCode()
-            => this.Array.GetHashCode();
+            => this.Array?.GetHashCode() ?? 0;
 
         public static bool operator ==(RentedReferenceArray<T> left, RentedReferenceArray<T> right)
             => left.Equals(right);
