@@ -33,9 +33,10 @@ public class StringPatternComparer : StringComparer
 			var cur = _currentCultureCI;
 			if (cur is not null && cur.stringComparer == stringComparer && cur.culture == ci)
 				return cur;
+			cur = new StringPatternComparer(ci, stringComparer, true);
 			lock (_lock)
-				_currentCultureCI = new StringPatternComparer(ci, stringComparer, true);
-			return _currentCultureCI;
+				_currentCultureCI = cur;
+			return cur;
 		}
 	}
 	public static StringPatternComparer CurrentCulture
@@ -47,9 +48,10 @@ public class StringPatternComparer : StringComparer
 			var cur = _currentCultureCS;
 			if (cur is not null && cur.stringComparer == stringComparer && cur.culture == ci)
 				return cur;
+			cur = new StringPatternComparer(ci, stringComparer, true);
 			lock (_lock)
-				_currentCultureCS = new StringPatternComparer(ci, stringComparer, true);
-			return _currentCultureCS;
+				_currentCultureCS = cur;
+			return cur;
 		}
 	}
 
