@@ -46,7 +46,7 @@ public static partial class TextWriterCsvExtensions
         {
             Char firstChar = value[ 0 ];
 
-            if( firstChar == '=' || firstChar == '+' || IsDigitString( value ) )
+            if( firstChar == '=' || firstChar == '+' || firstChar == '-' || firstChar == '@' || IsDigitString( value ) )
             {
                 writer.Write( '=' );
             }
