@@ -58,9 +58,11 @@ public sealed class GenericTypeParameter
         var typeParameters = type.GetGenericArguments();
 
         // Each slot takes its name from the generic argument at the same index and converts that
-        // argument with TypeNodes.FromType. For Dictionary<string,int> this gives two slots bound
-        // to String and Int32.
+        // argument with TypeNodes.FromType, or stays unbound when the argument is a type parameter.
+        // For Dictionary<string,int> this gives two slots bound to String and Int32.
         return typeParameters.Select((pt, idx) =>
-            new GenericTypeParameter(pt.Name, TypeNodes.FromType(type.GenericTypeArguments[idx]))).ToArray();
+            pt.IsGenericParameter
+                ? new GenericTypeParameter(pt.Name)
+                : new GenericTypeParameter(pt.Name, TypeNodes.FromType(typeParameters[idx]))).ToArray();
     }
 }
