@@ -51,7 +51,7 @@ namespace Meldanor.Utility
                 throw new ArgumentOutOfRangeException(indexName, index, 
                     StringFormatExtensions.Fmt("Parameter \"{0}\" value ({1}) must be an index in the \"{2}\" list (0 to {3} inclusive).", new object[] { indexName, index, listName, listCount - 1 }));
             }
-            if ((0 > count) || ((index + count) > listCount))
+            if ((0 > count) || (count > (listCount - index)))
                 throw new ArgumentOutOfRangeException(countName, count, 
                     StringFormatExtensions.Fmt("Parameter \"{0}\" value ({1}), when combined with parameter \"{2}\" value ({3}, combined: {4}), must not exceed the number of elements in the \"{5}\" list ({6}).", new object[] { countName, count, indexName, index, index + count, listName, listCount }));
         }
