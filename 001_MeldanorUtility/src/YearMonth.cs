@@ -107,7 +107,7 @@ public readonly struct YearMonth
    /// <summary>
    /// Ostatni dzieñ miesi¹ca.
    /// </summary>
-   public Date LastDay => FirstDay.AddMonths(1).AddDays(-1);
+   public Date LastDay => new(Year, Month, Length);
 
    /// <summary>
    /// Poprzedni miesi¹c.
@@ -171,18 +171,18 @@ public readonly struct YearMonth
 
       if (format is null) {
          // With no format the year-month pattern is used. When both arguments are null, the
-         // parameterless overload runs. When only a provider is given, it supplies just its
-         // YearMonthPattern, which the single-argument overload then applies.
+         // parameterless overload runs. When only a provider is given, its YearMonthPattern is
+         // applied together with its own formatting data.
          if (formatProvider is null)
             return ToString();
          // GetInstance takes the provider's DateTimeFormatInfo, or the current culture's when the
          // provider offers none.
          var df = DateTimeFormatInfo.GetInstance(formatProvider);
-         return ToString(df.YearMonthPattern);
+         return FirstDay.DateTime.ToString(df.YearMonthPattern, df);
       }
-      // A non-null format goes straight to the single-argument overload, which formats with the
-      // current culture whatever provider was passed.
-      return ToString(format);
+      // A non-null format is applied with the given provider, or with the current culture when
+      // the provider is null.
+      return FirstDay.DateTime.ToString(format, formatProvider);
    }
 
    /// <summary>
@@ -194,7 +194,7 @@ public readonly struct YearMonth
       // culture.
       if (dateTimeFormat is null)
          throw new ArgumentNullException(nameof(dateTimeFormat));
-      return FirstDay.Fmt(dateTimeFormat.YearMonthPattern);
+      return FirstDay.DateTime.ToString(dateTimeFormat.YearMonthPattern, dateTimeFormat);
    }
 
    /// <summary>
