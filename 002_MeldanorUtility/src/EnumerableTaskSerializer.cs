@@ -3,6 +3,7 @@
  * separate enumerator type.
  */
 using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Meldanor.Utility
@@ -16,7 +17,7 @@ namespace Meldanor.Utility
             this.source = source;
         }
 
-        public IAsyncEnumerator<T> GetAsyncEnumerator()
+        public IAsyncEnumerator<T> GetAsyncEnumerator(CancellationToken cancellationToken = default)
         {
             // Each call enumerates the source again, so a lazily built source may produce new
             // tasks every time.
