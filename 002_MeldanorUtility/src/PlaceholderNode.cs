@@ -85,6 +85,11 @@ namespace Meldanor.Utility
 
 		private static List<PlaceholderNode> ReadNodeContent(TextReader reader, char startDelimiter, char endDelimiter)
 		{
+			return ReadNodeContent(reader, startDelimiter, endDelimiter, false);
+		}
+
+		private static List<PlaceholderNode> ReadNodeContent(TextReader reader, char startDelimiter, char endDelimiter, bool nested)
+		{
 			var children = new List<PlaceholderNode>();
 
 			var builder = new StringBuilder();
@@ -105,7 +110,11 @@ namespace Meldanor.Utility
 					// Read the placeholder.
 					Tuple<string, TagType> tag = ReadTag(reader, c, startDelimiter, endDelimiter);
 					if (tag.Item2 == TagType.Close)
+					{
+						if (!nested)
+							throw new FormatException("Closing tag encountered without a matching opening tag.");
 						return children;
+					}
 					if (tag.Item2 == TagType.Placeholder)
 						children.Add(new PlaceholderNode(tag.Item1, PlaceholderNodeType.Placeholder, null));
 					else
@@ -116,7 +125,7 @@ namespace Meldanor.Utility
 								? PlaceholderNodeType.IfNotSet
 								: throw new InvalidOperationException();
 
-						List<PlaceholderNode> ifChildren = ReadNodeContent(reader, startDelimiter, endDelimiter);
+						List<PlaceholderNode> ifChildren = ReadNodeContent(reader, startDelimiter, endDelimiter, true);
 
 						children.Add(new PlaceholderNode(tag.Item1, type, ifChildren));
 					}
