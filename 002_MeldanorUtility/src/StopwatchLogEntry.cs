@@ -23,7 +23,8 @@ namespace Meldanor.Utility
 
 		public bool Equals(StopwatchLogEntry other)
 		{
-			return this.Elapsed.Equals(other.Elapsed)
+			return this.Previous.Equals(other.Previous)
+				   && this.Elapsed.Equals(other.Elapsed)
 				   && this.Message == other.Message;
 		}
 
