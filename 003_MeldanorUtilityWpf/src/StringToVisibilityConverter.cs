@@ -26,7 +26,7 @@ namespace Meldanor.Utility.Wpf
                             object parameter,
                             CultureInfo culture)
       {
-         if (value is string)
+         if (value == null || value is string)
          {
             var isEmpty = string.IsNullOrWhiteSpace((string)value);
 
