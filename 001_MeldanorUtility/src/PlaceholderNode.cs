@@ -51,7 +51,7 @@ namespace Meldanor.Utility
         {
             if (reader == null)
                 throw new ArgumentNullException (nameof (reader));
-            var children = ReadNodeContent (reader, startDelimiter, endDelimiter);
+            var children = ReadNodeContent (reader, startDelimiter, endDelimiter, false);
             return children.Count == 1? children[0] : NewContainerNode (children);
         }
 
@@ -96,7 +96,7 @@ namespace Meldanor.Utility
             return (tag.ToString (), tagType);
         }
         
-        private static List<PlaceholderNode> ReadNodeContent (TextReader reader, char startDelimiter, char endDelimiter)
+        private static List<PlaceholderNode> ReadNodeContent (TextReader reader, char startDelimiter, char endDelimiter, bool nested)
         {
             var children = new List<PlaceholderNode>();
             var textNode = new StringBuilder ();
@@ -120,18 +120,22 @@ namespace Meldanor.Utility
 
                 var (tag, tagType) = ReadTag (reader, c, startDelimiter, endDelimiter);
                 if (tagType == TagType.Close)
+                {
+                    if (!nested)
+                        throw new FormatException ("Closing tag encountered without a matching opening tag.");
                     return children;
+                }
 
                 if (tagType == TagType.Placeholder)
                     children.Add (NewPlaceholderNode (tag));
                 else if (tagType == TagType.OpenIf)
                 {
-                    var elseContent = ReadNodeContent (reader, startDelimiter, endDelimiter);
+                    var elseContent = ReadNodeContent (reader, startDelimiter, endDelimiter, true);
                     children.Add (NewIfSetNode (tag, elseContent));
                 }
                 else if (tagType == TagType.OpenIfNot)
                 {
-                    var elseContent = ReadNodeContent (reader, startDelimiter, endDelimiter);
+                    var elseContent = ReadNodeContent (reader, startDelimiter, endDelimiter, true);
                     children.Add (NewIfNotSetNode (tag, elseContent));
                 }
                 else
