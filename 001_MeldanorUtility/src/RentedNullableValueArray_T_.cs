@@ -186,7 +186,7 @@ namespace Meldanor.Utility
         }
 
         public override int GetHashCode()
-            => this.Array.GetHashCode();
+            => this.Array?.GetHashCode() ?? 0;
 
         public static bool operator ==(RentedNullableValueArray<T> left, RentedNullableValueArray<T> right)
             => left.Equals(right);
@@ -369,7 +369,7 @@ namespace Meldanor.Utility
         }
 
         public override int GetHashCode()
-            => this.Array.GetHashCode();
+            => this.Array?.GetHashCode() ?? 0;
 
         public static bool operator ==(RentedValueArray<T> left, RentedValueArray<T> right)
             => left.Equals(right);
