@@ -51,7 +51,7 @@ public static class StringBuilderFastAppendExtensions
         if (count == 0) return builder;
         if (count < 0) throw new ArgumentOutOfRangeException(nameof(count), count, "Value cannot be less than zero.");
         if (startIndex > value.Length) throw new ArgumentOutOfRangeException(nameof(startIndex), startIndex, "`startIndex` argument value exceeds the length of the `other` StringBuilder.");
-        if ((startIndex + count) > value.Length) throw new ArgumentOutOfRangeException(nameof(count), count, "Combined `startIndex` and `count` argument value exceeds the length of the `other` StringBuilder.");
+        if (count > (value.Length - startIndex)) throw new ArgumentOutOfRangeException(nameof(count), count, "Combined `startIndex` and `count` argument value exceeds the length of the `other` StringBuilder.");
 
         if (StringBuilderChunksExtensions.CanGetChunks)
         {

@@ -488,7 +488,7 @@ namespace Meldanor.Utility
                     $" in the haystack string (i.e. be in the range [0-{haystack.Length - startIndex}] inclusive).");
             }
 
-            if (startIndex + length > haystack.Length)
+            if (length > haystack.Length - startIndex)
             {
                 throw new ArgumentOutOfRangeException(nameof(startIndex), startIndex,
                     "Value must be a valid starting character position in the haystack string.");

@@ -49,7 +49,7 @@ namespace Meldanor.Utility.Linq
             if (source is null) throw new ArgumentNullException(nameof(source));
             if (array is null) throw new ArgumentNullException(nameof(array));
             if (arrayIndex < 0) throw new ArgumentOutOfRangeException(nameof(arrayIndex), arrayIndex, "Value cannot be negative.");
-            if (count < 0 || arrayIndex + count > array.Length) throw new ArgumentOutOfRangeException(nameof(count), count, "The destination array is too small for the given count.");
+            if (count < 0 || count > array.Length - arrayIndex) throw new ArgumentOutOfRangeException(nameof(count), count, "The destination array is too small for the given count.");
 
             int copied = 0;
             using (IEnumerator<T> e = source.GetEnumerator())
