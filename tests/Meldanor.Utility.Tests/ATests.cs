@@ -40,6 +40,7 @@ namespace Meldanor.Utility.Tests
             Assert.Equal(new Date(2024, 1, 15), new Date(45306));
             Assert.Equal(new Date(2024, 1, 15), new Date(2024, 1, 17).GetStartOfWeek(DayOfWeek.Monday));
             Assert.Equal(new Date(2020, 3, 1), new Date(2020, 1, 31).Add(months: 1, days: 1));
+            Assert.Equal(1, new Date(1900, 3, 1).GetDaysDifference(new Date(1900, 2, 28)));
         }
 
         [Fact]
@@ -94,6 +95,8 @@ namespace Meldanor.Utility.Tests
             Assert.Equal(new Date(2024, 2, 29), ym.LastDay);
             Assert.Equal("2024Q1", ym.Quarter.ToString());
             Assert.Equal("February 2024", ym.ToString());
+            Assert.Equal("Februar 2024", ym.ToString("MMMM yyyy", CultureInfo.GetCultureInfo("de-DE")));
+            Assert.Equal(new Date(9999, 12, 31), new YearMonth(9999, 12).LastDay);
             Assert.Equal(64771, new YearMonth(2024, 3).GetHashCode());
             Assert.Equal("2025Q2", new YearQuarter(2024, 4).AddQuarters(2).ToString());
             Assert.Equal(new Date(2024, 9, 30), new YearQuarter(2024, 3).LastDay);

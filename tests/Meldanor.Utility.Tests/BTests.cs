@@ -228,6 +228,7 @@ namespace Meldanor.Utility.Tests
             Assert.Null(Parse.NullableBoolean("maybe"));
             Assert.Equal("n", ((bool?)null).Match("n", "t", "f"));
             Assert.Equal("t", ((bool?)true).Match(() => "n", () => "t", () => "f"));
+            Assert.Null(((bool?)null).Match((string?)null, () => "t", () => "f"));
 
             Assert.Throws<FormatException>(() => Parse.Boolean("maybe"));
             Assert.Throws<ArgumentNullException>(() => ((bool?)true).Match(() => "n", null!, () => "f"));

@@ -90,6 +90,7 @@ namespace Meldanor.Utility.Tests
             Assert.Equal("Hi dear Bob", template.FormatPlaceholderNodes(_ => "Bob"));
             Assert.Equal("Hi stranger", PlaceholderNode.Read(template, '<', '>').Write(_ => null));
             Assert.Throws<FormatException>(() => PlaceholderNode.Read("a</x>", '<', '>'));
+            Assert.Throws<FormatException>(() => PlaceholderNode.Read("a</>b", '<', '>'));
             Assert.Throws<ArgumentNullException>(() => PlaceholderNode.Read(template, '<', '>').Write(null!, _ => "v"));
 
             // C-S6: WriteAsync treats an empty value as not set, like Write.

@@ -282,6 +282,7 @@ namespace Meldanor.Utility.Tests
             var ro = new DelegatedReadOnlyNameObjectValueCollectionWrapper<NameValueCollection, string?>(nvc, (c, k) => c[k]);
             Assert.Equal(2, ro.Count);
             Assert.Equal("1", ro["a"]);
+            Assert.Equal(new KeyValuePair<string, string?>("a", "1"), ((IEnumerable)ro).Cast<object>().First());
             Assert.False(ro.ContainsKey("z"));
             var ex = Assert.Throws<KeyNotFoundException>(() => ro["z"]);
             Assert.Equal("The key \"z\" does not exist in this collection.", ex.Message);
@@ -360,6 +361,7 @@ namespace Meldanor.Utility.Tests
 
             var ex = Assert.Throws<InvalidOperationException>(() => (IndexedItem<string>)default(SentinelIndexedItem<string>));
             Assert.Equal("This SentinelIndexedItem`1 value does not contain an item.", ex.Message);
+            Assert.NotEqual(default, new SentinelIndexedItem<string?>(null, 0, isLast: false));
             Assert.Throws<ArgumentNullException>(() => new ComparisonComparer<string>(null!));
         }
     }

@@ -42,6 +42,7 @@ namespace Meldanor.Utility.Tests
             Assert.Equal(new[] { FA.Write, FA.ReadWrite }, FA.Write.GetAllFlagCombinationsWithValue());
             Assert.True(EnumTraits<FA>.Has(FA.ReadWrite, FA.Write));
             Assert.Equal(FA.ReadWrite, EnumTraits<FA>.Or(FA.Read, FA.Write));
+            Assert.True(EnumTraits<NineFlags>.TryConvertToEnum(3, out var ab) && ab == (NineFlags.A | NineFlags.B));
         }
 
         [Fact]
@@ -130,6 +131,7 @@ namespace Meldanor.Utility.Tests
             Assert.StartsWith("String argument value cannot be null, empty or whitespace. A non-empty whitespace string was provided.", Assert.IsType<ArgumentException>(ArgEx.New("  ", "p")).Message);
             Assert.True(ArgEx.IsInvalid((FA)4, "a", out var enumEx));
             Assert.IsType<EnumArgumentException<FA>>(enumEx);
+            Assert.True(ArgEx.IsInvalidSubstring("hello", 1, -1, out _));
         }
 
         [Fact]
@@ -137,6 +139,7 @@ namespace Meldanor.Utility.Tests
         {
             var e = Assert.Throws<ArgumentOutOfRangeException>(() => Validate.CollectionTArguments(new List<int> { 1, 2, 3 }, "list", 1, "index", 5, "count"));
             Assert.Equal("count", e.ParamName);
+            Assert.Throws<ArgumentOutOfRangeException>(() => Validate.CollectionTArguments(new List<int> { 1, 2, 3 }, "list", 1, "index", int.MaxValue, "count"));
             Assert.Throws<ArgumentNullException>(() => Validate.CollectionTArguments<int>(null!, "list", 0, "index", 0, "count"));
             Assert.IsType<ArgumentNullException>(ArgEx.New(null, "p"));
         }
@@ -208,6 +211,7 @@ namespace Meldanor.Utility.Tests
             Assert.Equal(42, ReflectedFunc<RC, _Get, int>.Invoke(new RC()));
             Assert.Equal(42, ReflectedStaticFunc<RC, _Twice, int, int>.Invoke(21));
             Assert.Equal("t", ReflectedStaticFunc<RC, _Text, object>.Invoke());
+            Assert.Equal("ab", typeof(string).GetMethod("Concat", new[] { typeof(string), typeof(string) })!.InvokeAllowNull<string>(null, "a", "b"));
         }
 
         [Fact]

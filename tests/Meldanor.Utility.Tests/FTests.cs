@@ -49,6 +49,8 @@ namespace Meldanor.Utility.Tests
             Assert.Equal(0, n);
             ReadCsv("a\r\n\r\nb\r\n", out n);
             Assert.Equal(2, n);
+            Assert.Equal(new[] { "0,0:a", "1,0:" }, ReadCsv("a\n\"\"", out n));
+            Assert.Equal(2, n);
         }
 
         [Fact]

@@ -285,6 +285,7 @@ namespace Meldanor.Utility.Tests
             Assert.True(new FileInfo("/base/a/b/c.txt").IsDescendantOf(a));
             Assert.False(new FileInfo("/base/a/b/c.txt").IsChildOf(a));
             Assert.False(new FileInfo("/base/ab/c.txt").IsDescendantOf(a));
+            Assert.False(a.IsDescendantOf(a));
 
             Assert.Throws<ArgumentException>(() => dir.Combine());
             Assert.Throws<ArgumentNullException>(() => ((DirectoryInfo)null!).GetFile("x"));
@@ -354,6 +355,11 @@ namespace Meldanor.Utility.Tests
             Assert.Equal(when, ex.Data["when"]);
 
             Assert.Equal("", ((Exception)null!).WriteTo());
+            var sw = new StringWriter();
+            var callerWriter = (TextWriter)IndentedTextWriter.New(sw, false);
+            ex.WriteTo(callerWriter);
+            callerWriter.Write("after");
+            Assert.EndsWith(NL + "after", sw.ToString());
             Assert.Throws<ArgumentNullException>(() => ((Exception)null!).GenerateFileName(false));
             Assert.Throws<ArgumentNullException>(() => ((Exception)null!).SetData("k", when));
         }
