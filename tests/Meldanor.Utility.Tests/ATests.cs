@@ -120,7 +120,7 @@ namespace Meldanor.Utility.Tests
             Assert.Equal(new UtcDateTime(2024, 1, 15, 10, 30), AnyDateTime.ParseInv("2024-01-15 10:30Z").AsT1);
         }
 
-        // Slip 1: offset-less text gave UtcDateTime on a host at UTC+0.
+        // Offset-less text gave UtcDateTime on a host at UTC+0.
         [Fact]
         public void A5_AnyDateTime_NoOffset_SameOnEveryHostZone()
         {
@@ -135,7 +135,7 @@ namespace Meldanor.Utility.Tests
             Assert.Null(AnyDateTime.TryParseInv("junk"));
         }
 
-        // Slip 3: 24 hours gave the same day's midnight.
+        // 24 hours gave the same day's midnight.
         [Fact]
         public void A5_AnyDateTime_24Hours()
         {
@@ -151,7 +151,7 @@ namespace Meldanor.Utility.Tests
             Assert.Equal("1970-01-01T00:00:00.0000000Z", UtcDateTime.UnixEpoch.ToString("O"));
         }
 
-        // Slip 2: SpecifyOffset moved the clock to 12:00+02:00.
+        // SpecifyOffset moved the clock to 12:00+02:00.
         [Fact]
         public void A6_UtcDateTime_SpecifyOffset()
         {

@@ -93,7 +93,7 @@ namespace Meldanor.Utility.Tests
             Assert.Throws<FormatException>(() => PlaceholderNode.Read("a</>b", '<', '>'));
             Assert.Throws<ArgumentNullException>(() => PlaceholderNode.Read(template, '<', '>').Write(null!, _ => "v"));
 
-            // C-S6: WriteAsync treats an empty value as not set, like Write.
+            // WriteAsync treats an empty value as not set, like Write.
             var node = PlaceholderNode.Read("A<?x>[x=<x>]</>B", '<', '>');
             Assert.Equal("AB", node.Write(_ => ""));
             var sw = new StringWriter();
@@ -162,7 +162,7 @@ namespace Meldanor.Utility.Tests
             var n = 0;
             foreach (var _ in sb.GetChunksBackToFront())
                 n++;
-            Assert.Equal(4, n); // C-S2
+            Assert.Equal(4, n);
             Assert.Equal(sb.ToString(15, 30), StringBuilderFastAppendExtensions.Append(new StringBuilder(), sb, 15, 30).ToString());
             Assert.Throws<ArgumentOutOfRangeException>(() => StringBuilderFastAppendExtensions.Append(new StringBuilder(), sb, 90, 30));
         }
@@ -210,7 +210,6 @@ namespace Meldanor.Utility.Tests
             Assert.Equal("el", "Hello".Mid(3, -2));
             Assert.Equal("Hello", "Hello".Left(10));
             Assert.Throws<ArgumentOutOfRangeException>(() => "Hello".SubstringEquals(3, "lo!"));
-            // C-S7
             Assert.Equal("lo", "Hello".Mid(3, 10));
             Assert.Equal("", "".Mid(2, 3));
         }

@@ -51,7 +51,7 @@ namespace Meldanor.Utility.Tests
             Assert.Throws<ArgumentNullException>(() => EnumExtensions.ToFlags<FA>(null!));
             Assert.Throws<ArgumentOutOfRangeException>(() => ((FA)0).GetAllFlagCombinationsWithValue());
             Assert.Throws<ArgumentException>(() => NineFlags.A.GetAllFlagCombinationsWithValue());
-            // slip: empty list of other flags
+            // Empty list of other flags
             Assert.Equal(new[] { OneFlag.A }, OneFlag.A.GetAllFlagCombinationsWithValue());
         }
 
@@ -269,7 +269,7 @@ namespace Meldanor.Utility.Tests
             Assert.Equal(1, cmp.Compare("ab", "c"));
             Assert.Equal(-1, cmp.Compare(null, "c"));
             Assert.True(StructuralEqualityComparer<int[]>.Instance.Equals(new[] { 1, 2 }, new[] { 1, 2 }));
-            // slip: hash agrees with the comparer's equality
+            // Hash agrees with the comparer's equality
             Assert.Contains("A", new HashSet<string>(new ComparerEqualityComparer<string>(StringComparer.OrdinalIgnoreCase)) { "a" });
         }
 

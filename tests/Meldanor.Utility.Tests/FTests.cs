@@ -58,7 +58,7 @@ namespace Meldanor.Utility.Tests
         {
             Assert.Throws<ArgumentNullException>(() => CsvReader.Read(null!, (_, _, _, _, _) => { }));
             Assert.Throws<ArgumentNullException>(() => CsvReader.Read(new StringReader("a"), null!));
-            // Slip 2: the position and characters are part of the message.
+            // The position and characters are part of the message.
             Assert.Equal("Invalid character in unquoted field. on line 0 position 1. Expected ',, \\r, \\n' but encountered '\"'.",
                 Assert.Throws<CsvParseException>(() => ReadCsv("a\"b", out _)).Message);
             Assert.Equal("Encountered EOF while in quoted field value. on line 0 position 3.",
@@ -68,7 +68,7 @@ namespace Meldanor.Utility.Tests
         [Fact]
         public void F1_CsvReaderAfterQuotedField()
         {
-            // Slip 1: a quote after the closed quoted field and a space is an error, not an escaped quote.
+            // A quote after the closed quoted field and a space is an error, not an escaped quote.
             Assert.Equal("Invalid character after '\"'. on line 0 position 5. Expected ',, \\r, \\n' but encountered '\"'.",
                 Assert.Throws<CsvParseException>(() => ReadCsv("\"ab\" \"cd\"\r\n", out _)).Message);
             Assert.Equal(new[] { "0,0:ab", "0,1:x" }, ReadCsv("\"ab\" ,x", out _));
@@ -157,7 +157,7 @@ namespace Meldanor.Utility.Tests
             Assert.Equal(1, r.GetNullableInt32("Id"));
             Assert.Equal(1L, r.GetInteger("Id"));
             Assert.Equal("Ann", DataRecordExtensions.GetString(r, 1));
-            // Slip 6: DBNull is not handed on as a convertible.
+            // DBNull is not handed on as a convertible.
             Assert.Null(DataRecordExtensions.ToConvertibleOrNull(DBNull.Value));
             Assert.Equal("01:30:00", DataRecordExtensions.ToConvertibleOrNull(TimeSpan.FromMinutes(90)));
         }
@@ -198,7 +198,7 @@ namespace Meldanor.Utility.Tests
             var r = IdNameTable().CreateDataReader();
             Assert.True(r.TryGetOrdinal("name", out var o));
             Assert.Equal(1, o);
-            // Slip 3: each option pair has its own cached map.
+            // Each option pair has its own cached map.
             Assert.False(r.TryGetOrdinal("name", out _, ignoreCase: false));
 
             var dt = new DataTable();
@@ -218,7 +218,7 @@ namespace Meldanor.Utility.Tests
             Assert.Equal((true, 2, 3), (r.HasRows, r.RowCount, r.FieldCount));
             r.Read();
             r.Read();
-            // Slip 4: a NULL nullable struct column reads as DBNull.
+            // A NULL nullable struct column reads as DBNull.
             Assert.True(r.IsDBNull(1) && r.IsDBNull(2));
             Assert.Equal(DBNull.Value, r.GetValue(2));
 
@@ -250,7 +250,7 @@ namespace Meldanor.Utility.Tests
         [Fact]
         public void F8_ObjectDataRecordOffsetPastEnd()
         {
-            // Slip 7: an offset past the end of the value copies nothing.
+            // An offset past the end of the value copies nothing.
             var chars = new SingleObjectDataRecord<string>(new ObjectDataReaderMapBuilder<string>().NonNullTextColumn("S", x => x).CreateMap(), "hello");
             Assert.Equal(0, chars.GetChars(0, 7, new char[3], 0, 3));
             var bytesMap = new ObjectDataReaderMap<byte[]>(new[] { new FuncObjectColumn<byte[], byte[]>(0, "B", ObjectColumnType.SimpleObjectColumnType.NotNullable, false, x => x) });
@@ -284,7 +284,7 @@ namespace Meldanor.Utility.Tests
             Assert.True(r.Read() && r.Read());
             Assert.Equal(2, r.GetSchemaTable()!.Rows.Count);
 
-            // Slip 5: leaveOpen keeps the wrapped reader open.
+            // leaveOpen keeps the wrapped reader open.
             var inner = IdNameTable().CreateDataReader();
             new ProxyDbDataReader(inner, leaveOpen: true).Dispose();
             Assert.False(inner.IsClosed);

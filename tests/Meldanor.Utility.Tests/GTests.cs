@@ -54,7 +54,7 @@ namespace Meldanor.Utility.Tests
         [Fact]
         public void G2_ContentHeaders_UnsetContentLength_IsNull()
         {
-            // Slip: an unset ContentLength asked the null parent content (NullReferenceException).
+            // An unset ContentLength asked the null parent content (NullReferenceException).
             Assert.Null(HttpHeadersFactory.CreateContentHeaders().ContentLength);
             Assert.Equal(5, HttpHeadersFactory.CreateContentHeaders(new[] { KeyValuePair.Create("Content-Length", "5") }).ContentLength);
         }
@@ -152,7 +152,7 @@ namespace Meldanor.Utility.Tests
         [Fact]
         public void G6_FragmentBeforeQuestionMark()
         {
-            // Slip: a '#' before '?' threw ArgumentOutOfRangeException.
+            // A '#' before '?' threw ArgumentOutOfRangeException.
             var builder = new RootRelativeUriBuilder("/a#frag?x");
             Assert.Equal(("/a", "", "frag?x"), (builder.Path, builder.Query, builder.Fragment));
             Assert.Equal("/a#frag?x", builder.ToString());
@@ -324,7 +324,7 @@ namespace Meldanor.Utility.Tests
         [Fact]
         public void G15_FindFileAlongPathVariable()
         {
-            // Also the slip: the value was split only on ';' (one bogus directory on Linux).
+            // The value was split only on ';' (one bogus directory on Linux).
             DirectoryInfo temp = Directory.CreateTempSubdirectory();
             try
             {
@@ -433,7 +433,7 @@ namespace Meldanor.Utility.Tests
         [Fact]
         public void G20_StopwatchLog_WholeMilliseconds()
         {
-            // Slip: "{0:fff}" printed only the millisecond part (1234 ms -> "234ms"). Write/WriteAsync pass (elapsed, message, whole ms).
+            // "{0:fff}" printed only the millisecond part (1234 ms -> "234ms"). Write/WriteAsync pass (elapsed, message, whole ms).
             Assert.Equal("1234ms - next\r\n", string.Format(StopwatchLog.MillisecondsFormat, TimeSpan.FromMilliseconds(1234), "next", 1234L));
         }
 
