@@ -194,7 +194,7 @@ public readonly struct YearMonth
       // culture.
       if (dateTimeFormat is null)
          throw new ArgumentNullException(nameof(dateTimeFormat));
-      return FirstDay.DateTime.ToString(dateTimeFormat.YearMonthPattern, dateTimeFormat);
+      return FirstDay.ToString(dateTimeFormat.YearMonthPattern, dateTimeFormat);
    }
 
    /// <summary>
