@@ -128,13 +128,16 @@ namespace Meldanor.Utility
         }
 
         /// <summary>
-        /// Rejects only a null code. A code found in CurrenciesDatabase takes its listed symbol,
-        /// and any other code gets UnknownCurrencySymbol.
+        /// Rejects a null or malformed code, as the (amount, code, symbol) constructor does. A code
+        /// found in CurrenciesDatabase takes its listed symbol, and any other code gets UnknownCurrencySymbol.
         /// </summary>
         public Money(decimal amount, string isoCode)
         {
+            if (!IsValidIso4217Code(isoCode, nameof(isoCode), out var ex))
+                throw ex;
+
             Amount = amount;
-            IsoCode = isoCode ?? throw new ArgumentNullException(nameof(isoCode));
+            IsoCode = isoCode;
 
             if (CurrenciesDatabase.CurrenciesByIsoCode.TryGetValue(isoCode, out var currPair))
             {

@@ -131,6 +131,7 @@ namespace Meldanor.Utility.Tests
             Assert.Contains("2 chars", Assert.Throws<ArgumentException>(() => new Money(1m, "US", "$")).Message);
             Assert.Throws<ArgumentNullException>(() => new Money(1m, null!, "$"));
             Assert.Throws<ArgumentNullException>(() => new Money(1m, (string)null!));
+            Assert.Throws<ArgumentException>(() => new Money(1m, "usd"));
             Assert.False(Money.IsValidIso4217Code("usd", "code", out _));
         }
 
