@@ -129,7 +129,7 @@ namespace Meldanor.Utility
 
 		////////////////////////////////////////////////////////////////////////////////////////////
 		// PATH
-		private static readonly char[] _encodedPathBadChars = new[] { ':', '?', '#', '[', ']' };
+		private static readonly char[] _encodedPathBadChars = new[] { '?', '#', '[', ']' };
 		
 		public RootRelativeUriBuilder SetPath( String value, Boolean valueIsEncoded )
 		{
@@ -224,7 +224,7 @@ namespace Meldanor.Utility
 
 		////////////////////////////////////////////////////////////////////////////////////////////
 		// QUERY
-		private static readonly char[] _encodedQueryBadChars = new[] { ':', '?', '#', '[', ']' };
+		private static readonly char[] _encodedQueryBadChars = new[] { '#', '[', ']' };
 		
 		public RootRelativeUriBuilder SetQuery( String value, Boolean valueIsEncoded )
 		{
@@ -424,7 +424,7 @@ namespace Meldanor.Utility
 
 		////////////////////////////////////////////////////////////////////////////////////////////
 		// FRAGMENT
-		private static readonly char[] _encodedFragmentBadChars = new[] { ':', '#', '[', ']' };
+		private static readonly char[] _encodedFragmentBadChars = new[] { '#', '[', ']' };
 
 		public RootRelativeUriBuilder SetFragment( String value, Boolean valueIsEncoded )
 		{

@@ -147,6 +147,8 @@ namespace Meldanor.Utility.Tests
             Assert.Equal("/search?q=1&name=John+Doe#top", new RootRelativeUriBuilder("/search?q=1#top").AddQueryParameter("name", "John Doe").ToString());
             Assert.Equal("/p/a%20b?x=9+9&y=2#f", new RootRelativeUriBuilder(new Uri("https://ex.com/p/a%20b?x=1&y=2#f")).SetQueryParameter("x", "9 9").ToString());
             Assert.Equal(new Uri("https://ex.com:8443/p"), new RootRelativeUriBuilder("/p").ToUri("https", "ex.com", 8443));
+            // ':' and '?' are legal in a query, and ':' in a path and a fragment.
+            Assert.Equal("/wiki/Help:Contents?t=10:30&u=a?b#s:1", new RootRelativeUriBuilder(new Uri("https://ex.com/wiki/Help:Contents?t=10:30&u=a?b#s:1")).ToString());
         }
 
         [Fact]
