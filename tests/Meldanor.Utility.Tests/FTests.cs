@@ -200,6 +200,15 @@ namespace Meldanor.Utility.Tests
             Assert.Equal(1, o);
             // Each option pair has its own cached map.
             Assert.False(r.TryGetOrdinal("name", out _, ignoreCase: false));
+            // The next result set has other columns, so its map is built again.
+            var ds = new DataSet();
+            ds.Tables.Add(IdNameTable());
+            ds.Tables.Add().Columns.Add("name");
+            var rs = ds.CreateDataReader();
+            rs.TryGetOrdinal("name", out o);
+            rs.NextResult();
+            Assert.True(rs.TryGetOrdinal("name", out o));
+            Assert.Equal(0, o);
 
             var dt = new DataTable();
             dt.Columns.Add("a");

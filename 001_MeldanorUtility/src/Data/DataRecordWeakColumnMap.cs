@@ -21,13 +21,41 @@ namespace Meldanor.Utility.Data
             if (ignoreCase)
             {
                 if (allowDuplicateColumnNames)
-                    return _mapInsAllow.GetValue(record, CreateMap_Ins_AllowDuplicateKeys);
-                return _mapInsDisallow.GetValue(record, CreateMap_Ins_DisallowDuplicateKeys);
+                    return GetCurrentMap(_mapInsAllow, record, CreateMap_Ins_AllowDuplicateKeys, allowDuplicateColumnNames);
+                return GetCurrentMap(_mapInsDisallow, record, CreateMap_Ins_DisallowDuplicateKeys, allowDuplicateColumnNames);
             }
 
             if (allowDuplicateColumnNames)
-                return _mapOrdAllow.GetValue(record, CreateMap_Ord_AllowDuplicateKeys);
-            return _mapOrdDisallow.GetValue(record, CreateMap_Ord_DisallowDuplicateKeys);
+                return GetCurrentMap(_mapOrdAllow, record, CreateMap_Ord_AllowDuplicateKeys, allowDuplicateColumnNames);
+            return GetCurrentMap(_mapOrdDisallow, record, CreateMap_Ord_DisallowDuplicateKeys, allowDuplicateColumnNames);
+        }
+
+        /// <summary>A reader stays the same record when it moves to its next result set, so a cached map is rebuilt when it no longer fits the record's columns.</summary>
+        private static IReadOnlyDictionary<string, int> GetCurrentMap(ConditionalWeakTable<IDataRecord, IReadOnlyDictionary<string, int>> maps, IDataRecord record, ConditionalWeakTable<IDataRecord, IReadOnlyDictionary<string, int>>.CreateValueCallback createMap, bool allowDuplicateColumnNames)
+        {
+            var map = maps.GetValue(record, createMap);
+            if (!IsMapOf(map, record, allowDuplicateColumnNames))
+            {
+                map = createMap(record);
+                maps.AddOrUpdate(record, map);
+            }
+            return map;
+        }
+
+        /// <summary>True when every column's name maps to the first column with that name, and the map holds no other names.</summary>
+        private static bool IsMapOf(IReadOnlyDictionary<string, int> map, IDataRecord record, bool allowDuplicateColumnNames)
+        {
+            var firstColumns = 0;
+            for (var i = 0; i < record.FieldCount; ++i)
+            {
+                if (!map.TryGetValue(record.GetName(i), out var ordinal) || ordinal > i)
+                    return false;
+                if (ordinal == i)
+                    ++firstColumns;
+                else if (!allowDuplicateColumnNames || map[record.GetName(ordinal)] != ordinal)
+                    return false;
+            }
+            return firstColumns == map.Count;
         }
 
 
